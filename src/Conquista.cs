@@ -1,0 +1,52 @@
+using System;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Achievement data; conquistada marks it as earned and escondida as hidden.
+/// </summary>
+[Serializable]
+public class Conquista
+{
+    public string  codigo ;
+
+    public string  nome ;
+
+    public string  descricao ;
+
+    public string  tipo ;
+
+    public int  valor ;
+
+    public Texture2D  img ;
+
+    public int  premio ;
+
+    public bool  conquistada ;
+
+    public bool  escondida ;
+
+    private string  codigoGooglePlay = null;
+
+    private string  codigoGameCenter = null;
+
+    /// <summary>
+    /// Only the Google Play code is stored; codigoGameCenter is never written by these methods.
+    /// </summary>
+    public virtual void  SetCodigoSocial( string cs )
+    {
+
+        codigoGooglePlay = cs;
+    }
+
+    public virtual string  GetCodigoSocial()
+    {
+        string result;
+        result = default(string);
+        result = codigoGooglePlay;
+
+        return result;
+    }
+}
