@@ -148,7 +148,7 @@ public class CameloController : PlayerController
     /// animation is not already playing and the ground check passes. contacts[0] is read without
     /// checking how many contacts there are.
     /// </summary>
-    public override void OnCollisionEnter(Collision c)
+    public virtual void OnCollisionEnter(Collision c)
     {
         if(controlavel && meshPersonagem != null)
             if(c.contacts[0].normal.y > 0)

@@ -144,7 +144,7 @@ public class CustomizarQualario : SubMenuPrincipal
         return 0;
     }
 
-    protected override void ParteAnterior(){
+    protected virtual void ParteAnterior(){
         Utilidades.SomDeAlternarBotoes();
         // Wraps around in both directions. With 5 items, stepping back from 0 goes to 4, and
         // stepping forward from 4 goes to 0.
@@ -154,7 +154,7 @@ public class CustomizarQualario : SubMenuPrincipal
         TrocarParte(tipoDeParte);
     }
     
-    protected override void ProximaParte(){
+    protected virtual void ProximaParte(){
         Utilidades.SomDeAlternarBotoes();
         indiceParte++;
         if(indiceParte>maxIndiceParte)
@@ -162,7 +162,7 @@ public class CustomizarQualario : SubMenuPrincipal
         TrocarParte(tipoDeParte);
     }
     
-    protected override void TrocarParte(TipoDeParteQualario tipo){
+    protected virtual void TrocarParte(TipoDeParteQualario tipo){
         switch(tipo){
             case TipoDeParteQualario.COBERTURA:
             {
@@ -208,14 +208,14 @@ public class CustomizarQualario : SubMenuPrincipal
         tipoDeParte = tipo;
     }
     
-    protected override void UsarParte(VisualDoQualario visual){
+    protected virtual void UsarParte(VisualDoQualario visual){
         Utilidades.SomDeEquipar();
         playerInfo.SetVisualAtivo(visual.codigo, visual.tipo);
         playerInfo.Salvar(false, false);
         AnalyticsHelper.SendEvent(analyticsTag, tipoDeParte.ToString(), "Vestir", visual.nome);
     }
     
-    protected override void ComprarParte(VisualDoQualario visual){
+    protected virtual void ComprarParte(VisualDoQualario visual){
         Utilidades.SomDeComprar();
         playerInfo.AddVisualAdquirido(visual.codigo);
         // Ownership is recorded before the coins are removed. The price is not checked against the
@@ -239,7 +239,7 @@ public class CustomizarQualario : SubMenuPrincipal
     /// The free item is granted one second after the share page is opened, whether or not anything
     /// was actually posted.
     /// </summary>
-    protected override IEnumerator TweetarVisual(VisualDoQualario visual) {
+    protected virtual IEnumerator TweetarVisual(VisualDoQualario visual) {
         tweetandoVisual = true;
         var tweet = "https://twitter.com/intent/tweet?text="+Textos.GetInstance().GetTextoTwitterAcessorios(visual.nomeTwitter, visual.tipo);
 
@@ -268,7 +268,7 @@ public class CustomizarQualario : SubMenuPrincipal
 
     #region metodos novos
 
-    protected override void TrocarSelecaoDeParte(TipoDeParteQualario tipo){
+    protected virtual void TrocarSelecaoDeParte(TipoDeParteQualario tipo){
         Utilidades.SomDeAlternarBotoes();
         switch(tipo){
             case TipoDeParteQualario.COBERTURA:
@@ -295,7 +295,7 @@ public class CustomizarQualario : SubMenuPrincipal
         tipoDeParte = tipo;
     }
 
-    protected override void EncontrarIndice(string _cod, VisualDoQualario[] _partes){
+    protected virtual void EncontrarIndice(string _cod, VisualDoQualario[] _partes){
         var i = 0;
         foreach(var item in _partes){
             if(item.codigo==_cod){

@@ -110,7 +110,7 @@ public class GUIMenuOptions : MenuOptions {
 	/// gives 0. For example, -0.3 turns audio off. For "idioma", positive moves forward one
 	/// language and anything else moves back one.
 	/// </summary>
-	public override IEnumerator MudarValorSlider( float sentido, string _bt ) {
+	public virtual IEnumerator MudarValorSlider( float sentido, string _bt ) {
 		yield return null;
 		int vl = 0;
 		if( sentido > 0 )

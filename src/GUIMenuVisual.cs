@@ -66,7 +66,7 @@ public class GUIMenuVisual : CustomizarQualario
     /// The camera pose is stored before the move so Sair can return to it. PlayerVisual is switched
     /// off only after the camera arrives.
     /// </summary>
-    public override System.Collections.IEnumerator Configurar()
+    public virtual System.Collections.IEnumerator Configurar()
     {
         saindo = false;
         animacoesQualario.CrossFade("visual");
@@ -84,7 +84,7 @@ public class GUIMenuVisual : CustomizarQualario
         }
     }
 
-    public override System.Collections.IEnumerator AnimarCamera(Vector3 _posFinal, Vector3 _rotFinal, float vl)
+    public virtual System.Collections.IEnumerator AnimarCamera(Vector3 _posFinal, Vector3 _rotFinal, float vl)
     {
         animandoCamera = true;
         Vector3 posInicial = base.transform.position;
@@ -354,7 +354,7 @@ public class GUIMenuVisual : CustomizarQualario
         }
     }
 
-    public override System.Collections.IEnumerator Sair()
+    public virtual System.Collections.IEnumerator Sair()
     {
         saindo = true;
         if ((bool)textosAcessorios)
@@ -384,7 +384,7 @@ public class GUIMenuVisual : CustomizarQualario
         Fechar();
     }
 
-    public override void OnDestroy()
+    public virtual void OnDestroy()
     {
         if ((bool)textosAcessorios)
         {

@@ -30,7 +30,7 @@ public class GUITelaDePontos : TelaDePontos
 		return new object[0].GetEnumerator();
 	}
 
-	override public void OnGUI ()
+	virtual public void OnGUI ()
 	{
 		// Compared with temProgressoCamelo below. This is the same as testing the flag directly.
 		var verdadeiro = true;
@@ -257,12 +257,12 @@ public class GUITelaDePontos : TelaDePontos
 		GUI.EndGroup();
 	}
 	
-	override public void Update ()
+	virtual public void Update ()
 	{
 
 	}
 
-	override public void CompartilharNoTwitter ()
+	virtual public void CompartilharNoTwitter ()
 	{
 		string texto = null;
 		texto = textos.GetTextoTwitter(playerInfo.distancia, playerInfo.latifas, playerInfo.pontos);

@@ -194,7 +194,7 @@ public class GUITransportes : MenuTransportes
 		}
 	}
 
-	override public IEnumerator AcionarBotao(string _bt)
+	virtual public IEnumerator AcionarBotao(string _bt)
 	{
 		// Waits one frame before acting. The checks below re-test ownership and coins, so a stale
 		// button press can't mount an unowned vehicle or buy without funds.

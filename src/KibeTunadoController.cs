@@ -66,7 +66,7 @@ public class KibeTunadoController : PlayerController
     /// The thrust flames and louder, lower engine sound last 0.5 s, then go back to the idle
     /// settings (volume 0.5, pitch 0.9).
     /// </summary>
-    public override IEnumerator LiberarFogo()
+    public virtual IEnumerator LiberarFogo()
     {
         fogo1.enabled = true;
         fogo2.enabled = true;
@@ -78,7 +78,7 @@ public class KibeTunadoController : PlayerController
         DesligarFogo();
     }
     
-    public override void DesligarFogo()
+    public virtual void DesligarFogo()
     {
         fogo1.enabled = false;
         fogo2.enabled = false;

@@ -32,11 +32,11 @@ public class MenuConquistas : SubMenuPrincipal{
 		base.Fechar();
 	}
 
-	public override void OnDestroy(){
+	public virtual void OnDestroy(){
 		Destroy (sisConquistas);
 	}
 
-	protected override void AbrirSocial(){
+	protected virtual void AbrirSocial(){
 		PlataformasSociais.MostrarAchievements();
 	}
 }

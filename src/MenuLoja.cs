@@ -18,12 +18,12 @@ public partial class MenuLoja : SubMenuPrincipal
 		tipoItens = tipo;
 	}
 
-	public override void SetTipo(int tipo)
+	public virtual void SetTipo(int tipo)
 	{
 		tipoLoja = tipo;
 	}
 
-	protected override void SetEstadoLoja(EstadoLoja estado)
+	protected virtual void SetEstadoLoja(EstadoLoja estado)
 	{
 		ultimoEstado = estadoDaLoja;
 		if (estado == EstadoLoja.AGUARDANDO_USUARIO)
@@ -37,12 +37,12 @@ public partial class MenuLoja : SubMenuPrincipal
 		estadoDaLoja = estado;
 	}
 
-	protected override EstadoLoja GetEstadoLoja()
+	protected virtual EstadoLoja GetEstadoLoja()
 	{
 		return estadoDaLoja;
 	}
 
-	protected override EstadoLoja GetUltimoEstadoDaLoja()
+	protected virtual EstadoLoja GetUltimoEstadoDaLoja()
 	{
 		return ultimoEstado;
 	}
@@ -67,7 +67,7 @@ public partial class MenuLoja : SubMenuPrincipal
 		StartCoroutine(TimerConexao());
 	}
 
-	public override IEnumerator TimerConexao()
+	public virtual IEnumerator TimerConexao()
 	{
 		yield return new WaitForSeconds(13f);
 		if (!ComprasPlugin.Inicializado())
@@ -76,7 +76,7 @@ public partial class MenuLoja : SubMenuPrincipal
 		}
 	}
 
-	public override void OnDisable()
+	public virtual void OnDisable()
 	{
 		ComprasPlugin.Encerrar();
 		tipoLoja = 0;
@@ -84,7 +84,7 @@ public partial class MenuLoja : SubMenuPrincipal
 		lojaAberta = false;
 	}
 
-	public override void SetupProdutos()
+	public virtual void SetupProdutos()
 	{
 		Produto produto = null;
 		produtos = new Produto[13];
@@ -193,13 +193,13 @@ public partial class MenuLoja : SubMenuPrincipal
 		produtos[12] = produto;
 	}
 
-	public override void ResgatarCompras()
+	public virtual void ResgatarCompras()
 	{
 		SetEstadoLoja(EstadoLoja.BUSCANDO_COMPRADOS);
 		ComprasPlugin.GetProdutosComprados();
 	}
 
-	public override void RemoverAds()
+	public virtual void RemoverAds()
 	{
 		ComprarProduto(produtos[12]);
 	}
@@ -212,13 +212,13 @@ public partial class MenuLoja : SubMenuPrincipal
 		}
 	}
 
-	public override void ComprarProduto(Produto produto)
+	public virtual void ComprarProduto(Produto produto)
 	{
 		SetEstadoLoja(EstadoLoja.COMPRANDO);
 		ComprasPlugin.Comprar(produto);
 	}
 
-	public override void EntregarBrinde(TipoDeBrinde tipo, int qtd)
+	public virtual void EntregarBrinde(TipoDeBrinde tipo, int qtd)
 	{
 		if (tipo == TipoDeBrinde.ESMERALDAS)
 		{
@@ -232,7 +232,7 @@ public partial class MenuLoja : SubMenuPrincipal
 		Fechar();
 	}
 
-	public override void EntregarCompra(string codigoProduto)
+	public virtual void EntregarCompra(string codigoProduto)
 	{
 		SetEstadoLoja(EstadoLoja.ENTREGANDO);
 		string codigo = codigoProduto;
@@ -264,14 +264,14 @@ public partial class MenuLoja : SubMenuPrincipal
 		SetEstadoLoja(EstadoLoja.AGUARDANDO_USUARIO);
 	}
 
-	public override void EntregarEsmeraldas(int qtd)
+	public virtual void EntregarEsmeraldas(int qtd)
 	{
 		playerInfo.AddEsmeraldas(qtd);
 		playerInfo.GetPlayerStatus().CarregarDados();
 		playerInfo.Salvar(true, true);
 	}
 
-	public override void EntregarMoedas(int qtd)
+	public virtual void EntregarMoedas(int qtd)
 	{
 		playerInfo.AddMoedas(qtd);
 		playerInfo.GetPlayerStatus().CarregarDados();
@@ -290,49 +290,49 @@ public partial class MenuLoja : SubMenuPrincipal
 		}
 	}
 
-	public override void SucessoNaCompra(string idProduto)
+	public virtual void SucessoNaCompra(string idProduto)
 	{
 		EntregarCompra(idProduto);
 	}
 
-	public override void FalhouNaCompra(string msg)
+	public virtual void FalhouNaCompra(string msg)
 	{
 		SetEstadoLoja(EstadoLoja.AGUARDANDO_USUARIO);
 	}
 
-	public override void Consumiu(string msg)
+	public virtual void Consumiu(string msg)
 	{
 		SetEstadoLoja(EstadoLoja.AGUARDANDO_USUARIO);
 	}
 
-	public override void NaoConsumiu(string msg)
+	public virtual void NaoConsumiu(string msg)
 	{
 		SetEstadoLoja(EstadoLoja.AGUARDANDO_USUARIO);
 	}
 
-	public override void RecebeuDisponiveis(Produto[] prdts)
+	public virtual void RecebeuDisponiveis(Produto[] prdts)
 	{
 		produtos = prdts;
 		SetEstadoLoja(EstadoLoja.AGUARDANDO_USUARIO);
 	}
 
-	public override void NaoRecebeuDisponiveis(string msg)
+	public virtual void NaoRecebeuDisponiveis(string msg)
 	{
 		SetEstadoLoja(EstadoLoja.INDISPONIVEL);
 	}
 
-	public override void ConectouAoServico(string msg)
+	public virtual void ConectouAoServico(string msg)
 	{
 		SetEstadoLoja(EstadoLoja.BUSCANDO);
 		RecebeuDisponiveis(ComprasPlugin.GetProdutosDisponiveis());
 	}
 
-	public override void NaoConectouAoServico(string msg)
+	public virtual void NaoConectouAoServico(string msg)
 	{
 		SetEstadoLoja(EstadoLoja.INDISPONIVEL);
 	}
 
-	public override IEnumerator ProdutoJaAdquirido(string msg)
+	public virtual IEnumerator ProdutoJaAdquirido(string msg)
 	{
 		yield return new WaitForSeconds(0.5f);
 		SetEstadoLoja(EstadoLoja.PRODUTO_JA_ADQUIRIDO);
@@ -340,23 +340,23 @@ public partial class MenuLoja : SubMenuPrincipal
 		SetEstadoLoja(EstadoLoja.AGUARDANDO_USUARIO);
 	}
 
-	public override void RecebeuComprados(string msg)
+	public virtual void RecebeuComprados(string msg)
 	{
 	}
 
-	public override void NaoRecebeuComprados(string msg)
+	public virtual void NaoRecebeuComprados(string msg)
 	{
 		StartCoroutine(NenhumProdutoEncontrado());
 	}
 
-	public override IEnumerator NenhumProdutoEncontrado()
+	public virtual IEnumerator NenhumProdutoEncontrado()
 	{
 		SetEstadoLoja(EstadoLoja.COMPRAS_NAO_ENCONTRADAS);
 		yield return new WaitForSeconds(1f);
 		SetEstadoLoja(EstadoLoja.AGUARDANDO_USUARIO);
 	}
 
-	public override IEnumerator ComprasResgatadas(string msg)
+	public virtual IEnumerator ComprasResgatadas(string msg)
 	{
 		SetEstadoLoja(EstadoLoja.COMPRAS_RESGATADAS);
 		yield return new WaitForSeconds(1f);

@@ -36,7 +36,7 @@ public class MenuOptions : SubMenuPrincipal {
 		idiomaStr = GetIdiomaString(idioma);
 	}
 	
-	public virtual void Update(){
+	public override void Update(){
 		// Checked on mouse release, so a slider is snapped and saved only after the drag ends.
 		if (Input.GetMouseButtonUp(0)){
 			VerificarValores();

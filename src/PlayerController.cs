@@ -114,6 +114,7 @@ public class PlayerController : MonoBehaviour
         return 0;
      }
 
+    public virtual void Awake(){}
     public virtual void Start(){
         //referencias caso nenhum erro mude o rumo da historia
         playerStatus = (PlayerStatus) GetComponent(typeof(PlayerStatus));

@@ -339,6 +339,35 @@ public class PlayerStatus : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// Pickups: a coin counts, an emerald counts with its speech, and the surprise box gives a
+	/// random vehicle of XML/transportes while on foot. The magnet (Ima) starts itself.
+	/// </summary>
+	public void OnTriggerEnter( Collider c ) {
+		if( c.gameObject.tag == "Moeda" ) {
+			AddMoeda( );
+			c.gameObject.SetActive( false );
+		} else if( c.gameObject.tag == "Esmeralda" ) {
+			AddEsmeralda( );
+			this.itensColetados++;
+			falasQualario.Falar( TipoDeFalaQualario.ESMERALDAS );
+			c.gameObject.SetActive( false );
+		} else if( c.gameObject.tag == "CaixaSurpresa" ) {
+			c.gameObject.SetActive( false );
+			if( this.playerController.GetType( ) == typeof( QualarioController ) ) {
+				this.itensColetados++;
+				List<string> controladores = new List<string>( );
+				TextAsset xml = Resources.Load( "XML/transportes" ) as TextAsset;
+				System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader( new System.IO.StringReader( xml.text ) );
+				reader.XmlResolver = null;
+				while( reader.Read( ) )
+					if( reader.Name == "Transporte" )
+						controladores.Add( reader.GetAttribute( "controlador" ) );
+				SetPlayerController( controladores[ UnityEngine.Random.Range( 0, controladores.Count ) ], true );
+			}
+		}
+	}
+
 	public bool EstaMorto( ) {
 		return this.morreu;
 	}

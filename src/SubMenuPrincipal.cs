@@ -30,6 +30,9 @@ public class SubMenuPrincipal : MonoBehaviour {
 		}
 	}
 	
+	public virtual void Start(){}
+	public virtual void OnGUI(){}
+	public virtual void Update(){}
 	public virtual void Fechar(){
 		//desativar esse componente (tela) ao inves de destruir
 		this.enabled = false;

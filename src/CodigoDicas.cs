@@ -1,0 +1,9 @@
+// DI000 is an undefined tip.
+[System.Serializable]
+public enum CodigoDicas {
+	DI000,
+	DI001,
+	DI002,
+	DI003,
+	DI004
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public enum TelasFimDeJogo {
+	PLACARES,
+	CONQUISTAS,
+	CAMELO_BLINDADO
+}

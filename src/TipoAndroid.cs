@@ -1,0 +1,5 @@
+[System.Serializable]
+public enum TipoAndroid {
+	GOOGLE_PLAY,
+	OUYA
+}

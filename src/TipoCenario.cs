@@ -1,0 +1,8 @@
+[System.Serializable]
+public enum TipoCenario {
+	INDEFINIDO,
+	CONEXAO,
+	RUINAS,
+	DESERTO,
+	CAVERNA
+}

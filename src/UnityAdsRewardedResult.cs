@@ -1,0 +1,9 @@
+// State of the rewarded video kept by RewardedAdsManager.
+[System.Serializable]
+public enum UnityAdsRewardedResult {
+	AGUARDANDO,
+	ASSISTINDO,
+	CONCLUIDO,
+	PULADO,
+	FALHOU
+}

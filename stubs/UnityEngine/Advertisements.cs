@@ -1,0 +1,50 @@
+// Stand-in for Unity Ads (UnityEngine.Advertisements): always ready; a shown ad plays for 2 s of frames
+// (120 host frames, whatever the time scale) and then reports Finished.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback { get; set; }
+        public string gamerSid { get; set; }
+    }
+
+    public static class Advertisement
+    {
+        private const int QuadrosDoAnuncio = 120;
+        private static int quadrosRestantes;
+        private static ShowOptions opcoesAtuais;
+
+        public static bool isSupported => true;
+        public static bool isInitialized { get; private set; }
+        public static bool isShowing => quadrosRestantes > 0;
+
+        public static void Initialize(string gameId) => Initialize(gameId, false);
+        public static void Initialize(string gameId, bool testMode) { isInitialized = true; }
+
+        public static bool IsReady() => IsReady(null);
+        public static bool IsReady(string placementId) => !isShowing;
+
+        public static void Show() => Show(null, null);
+        public static void Show(string placementId) => Show(placementId, null);
+        public static void Show(ShowOptions options) => Show(null, options);
+        public static void Show(string placementId, ShowOptions options)
+        {
+            if (isShowing) { options?.resultCallback?.Invoke(ShowResult.Failed); return; }
+            opcoesAtuais = options;
+            quadrosRestantes = QuadrosDoAnuncio;
+        }
+
+        // Called once per host frame (from Input.BeginFrame).
+        internal static void AvancarQuadro()
+        {
+            if (quadrosRestantes == 0 || --quadrosRestantes > 0) return;
+            ShowOptions o = opcoesAtuais;
+            opcoesAtuais = null;
+            o?.resultCallback?.Invoke(ShowResult.Finished);
+        }
+    }
+}

@@ -1,0 +1,50 @@
+// Stand-in for Unity's Component, Behaviour and MonoBehaviour (enabled, coroutines, print).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        public GameObject gameObject { get; internal set; }
+        public Transform transform => gameObject.transform;
+        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
+
+        public Component GetComponent(Type type) => gameObject.GetComponent(type);
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public Component[] GetComponents(Type type) => gameObject.GetComponents(type);
+        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
+        public bool CompareTag(string t) => gameObject.CompareTag(t);
+
+        public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
+        public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool _enabled = true;
+        /// <summary>OnEnable sent and OnDisable not yet (active object and enabled).</summary>
+        internal bool ligado;
+        internal bool acordado, iniciado;
+
+        public bool enabled
+        {
+            get => _enabled;
+            set { if (_enabled == value) return; _enabled = value; Motor.AtualizarComponente(this); }
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Iniciar(this, routine);
+        public Coroutine StartCoroutine(string methodName, object value = null)
+        {
+            Motor.Enviar(this, methodName, value);
+            return null;
+        }
+
+        public static void print(object message) => Debug.Log(message);
+    }
+}
