@@ -128,20 +128,28 @@ static class Cenas
 		Filho(nuvem, "Brilho", Vector3.zero);
 		Transporte("SkateVoador", true, false);
 		Transporte("TapeteVoador", true, true);
+		foreach (string som in new[] { "AE004_quibe_mudando_faixa", "AE006_hoverboard_mudando_faixa", "AE007_hoverboard_pulando",
+			"AE008_camelo_mudando_faixa", "AE009_camelo_pulando", "AE010_nuvem_mudando_faixa", "AE011_nuvem_pulando",
+			"AE012_tapete_mudando_faixa", "AE013_tapete_pulando" })
+			Host.RegisterAsset("Audio/Transportes/" + som, AudioClip.Create(som, 22050, 1, 44100, false));
 
 		// Accessories (codes in NOTAS.md): the defaults are free.
+		// Names as the Acessorio texts of XML/textos.
 		coberturas = new[] {
-			Acessorio("c000", "Nenhum", TipoDeParteQualario.COBERTURA, 0),
-			Acessorio("c001", "Bone", TipoDeParteQualario.COBERTURA, 500),
-			Acessorio("c002", "Capacete", TipoDeParteQualario.COBERTURA, 2000, ocultarOculos: true),
-			Acessorio("c003", "Turbante", TipoDeParteQualario.COBERTURA, 1000, tweetavel: true) };
+			Acessorio("c000", "No hat", TipoDeParteQualario.COBERTURA, 0),
+			Acessorio("c001", "Fez", TipoDeParteQualario.COBERTURA, 500),
+			Acessorio("c002", "Turban", TipoDeParteQualario.COBERTURA, 2000, ocultarOculos: true),
+			Acessorio("c003", "Cowboy hat", TipoDeParteQualario.COBERTURA, 1000, tweetavel: true) };
 		roupas = new[] {
-			Acessorio("r000", "Roupa padrao", TipoDeParteQualario.ROUPA, 0),
-			Acessorio("r001", "Tunica", TipoDeParteQualario.ROUPA, 1500) };
-		roupaExclusiva = Acessorio("r099", "Roupa exclusiva", TipoDeParteQualario.ROUPA, 0);
+			Acessorio("r000", "Classic tunic", TipoDeParteQualario.ROUPA, 0),
+			Acessorio("r001", "Football shirt", TipoDeParteQualario.ROUPA, 1500),
+			Acessorio("r002", "Tuxedo", TipoDeParteQualario.ROUPA, 3000),
+			Acessorio("r003", "Superhero suit", TipoDeParteQualario.ROUPA, 5000) };
+		roupaExclusiva = Acessorio("r099", "Golden outfit", TipoDeParteQualario.ROUPA, 0);
 		oculos = new[] {
-			Acessorio("oc000", "Sem oculos", TipoDeParteQualario.OCULOS, 0),
-			Acessorio("oc001", "Oculos escuros", TipoDeParteQualario.OCULOS, 800) };
+			Acessorio("oc000", "No glasses", TipoDeParteQualario.OCULOS, 0),
+			Acessorio("oc001", "Sunglasses", TipoDeParteQualario.OCULOS, 800),
+			Acessorio("oc002", "Aviator glasses", TipoDeParteQualario.OCULOS, 1200) };
 	}
 
 	/// <summary>A map piece comprimentoPedaco long from its origin along +x: the trigger the player enters
@@ -373,6 +381,15 @@ static class Cenas
 			gm.corBgDefault = new Color(0.75f, 0.85f, 0.95f, 1f);
 			gm.corBgCaverna = new Color(0.15f, 0.1f, 0.1f, 1f);
 
+			// The main menu comes before its screens and the store, so its Update sees Back while one of them is
+			// still open (and leaves it to them) instead of after they closed in the same frame.
+			GameObject menuGO = Filho(cena, "MenuPrincipal", Vector3.zero);
+			GUIMenuPrincipal menu = menuGO.AddComponent<GUIMenuPrincipal>();
+			menu.versaoDoJogo = "1.0";
+			menu.numeroDaVersao = 1;
+			menu.setaCima = new Texture2D(50, 40) { name = "setaCima" };
+			menu.setaBaixo = new Texture2D(50, 40) { name = "setaBaixo" };
+			menu.btOpcoes = new Texture2D(54, 54) { name = "btOpcoes" };
 			// Menu camera: looks at the player's face; the customise screen moves it.
 			GameObject cameraMenuGO = Filho(cena, "CameraMenu", new Vector3(-0.9f, 1.5f, -4.5f));
 			cameraMenuGO.transform.rotation = Quaternion.Euler(5f, 12f, 0f);
@@ -402,13 +419,6 @@ static class Cenas
 			GUILoja loja = lojaGO.AddComponent<GUILoja>();
 			loja.enabled = false;
 
-			GameObject menuGO = Filho(cena, "MenuPrincipal", Vector3.zero);
-			GUIMenuPrincipal menu = menuGO.AddComponent<GUIMenuPrincipal>();
-			menu.versaoDoJogo = "1.0";
-			menu.numeroDaVersao = 1;
-			menu.setaCima = new Texture2D(50, 40) { name = "setaCima" };
-			menu.setaBaixo = new Texture2D(50, 40) { name = "setaBaixo" };
-			menu.btOpcoes = new Texture2D(54, 54) { name = "btOpcoes" };
 			menu.loja = loja;
 		});
 	}

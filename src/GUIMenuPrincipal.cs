@@ -141,7 +141,8 @@ public class GUIMenuPrincipal : MenuPrincipal
 
 					GUI.Box(guiRects.bgBoxMsgSair,"");
 					
-					GUI.BeginGroup(guiRects.grBoxMsgSair);
+					// The prompt's rects are centred on a 1280-wide frame: shifted so it sits on the 720-wide screen.
+					GUI.BeginGroup(new Rect(-280,0,1280,1280));
 							GUI.Box(new Rect(280,216,724,372),"","boxBgTransparente");
 							
 						

@@ -82,6 +82,10 @@ public class GUIMenuVisual : CustomizarQualario
         {
             grupoDasCoberturas.SetActive(true);
         }
+        if ((bool)grupoDosOculos)
+        {
+            grupoDosOculos.SetActive(true);
+        }
     }
 
     public virtual System.Collections.IEnumerator AnimarCamera(Vector3 _posFinal, Vector3 _rotFinal, float vl)

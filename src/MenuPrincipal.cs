@@ -77,6 +77,8 @@ public partial class MenuPrincipal : MonoBehaviour {
 		else
 			//so fazer sendscreenview se ainda nao tentou de novo
 			AnalyticsHelper.SendScreenView(analyticsTag);
+		if (!GameManager.TentouDeNovo() && Opcoes.GetOpcoes().GetSocial())
+			StartCoroutine(ConectarAoSocial());
 	}
 	
 	//somente para conectar ao social

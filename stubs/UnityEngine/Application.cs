@@ -21,7 +21,8 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage => Hosting.Host.SystemLanguage;
         public static int targetFrameRate { get; set; } = -1;
         public static void OpenURL(string url) => Hosting.Host.AbrirURL(url);
-        public static void Quit() => Hosting.Host.QuitRequested = true;
+        // Unity writes PlayerPrefs to disk when the application quits.
+        public static void Quit() { PlayerPrefs.Save(); Hosting.Host.QuitRequested = true; }
     }
 
     public static class Screen

@@ -52,6 +52,15 @@ namespace UnityEngine.Hosting
         public static void Frames(int n) { for (int i = 0; i < n; i++) Motor.Quadro(); }
         public static void Seconds(float s) => Frames((int)Math.Ceiling(s * 60f - 1e-4f));
 
+        /// <summary>The app goes to (true) or comes back from (false) the background: OnApplicationPause(pause)
+        /// to every enabled MonoBehaviour of the active objects.</summary>
+        public static void ApplicationPause(bool pause)
+        {
+            foreach (Component c in Motor.ComponentesDaCena().ToArray())
+                if (c is MonoBehaviour mb && mb.enabled && mb.gameObject.activeInHierarchy)
+                    Motor.Enviar(mb, "OnApplicationPause", pause);
+        }
+
         internal static void Registrar(string linha) => log.Add(linha);
         internal static void AbrirURL(string url) => urls.Add(url);
     }
