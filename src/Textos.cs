@@ -15,7 +15,7 @@ public class Textos {
 	private static Textos textos;
 	
 	private Idioma idioma;
-	private Dictionary<string, string> dados;
+	private Dictionary<string, Dictionary<string, string>> listas;
 	
 	/// <summary>
 	/// Created on first use in the language of the current options.
@@ -32,13 +32,9 @@ public class Textos {
 		GetInstance().Carregar(i);
 	}
 	
-	public virtual Idioma GetIdioma(){
-		return idioma;
-	}
-	
 	protected virtual void Carregar(Idioma i){
 		idioma = i;
-		dados = CarregarTextos("Texto", string.Empty, i);
+		listas = new Dictionary<string, Dictionary<string, string>>();
 	}
 	
 	public virtual string GetTexto(TextosEnum t){
@@ -66,16 +62,26 @@ public class Textos {
 	}
 	
 	protected virtual string GetTexto(string id){
+		return GetTexto("Texto", string.Empty, id);
+	}
+	
+	/// <summary>
+	/// The text of an element of XML/textos (Texto, Dica, Conquista, Transporte, Acessorio) in the
+	/// current language, each kind read once per language; an id missing from the file shows as itself.
+	/// </summary>
+	public virtual string GetTexto(string elemento, string campo, string id){
+		Dictionary<string, string> lista;
+		if(!listas.TryGetValue(elemento + campo, out lista))
+			listas[elemento + campo] = lista = CarregarTextos(elemento, campo, idioma);
 		string texto;
-		// An id missing from the file shows as itself.
-		return dados.TryGetValue(id, out texto) ? texto : id;
+		return lista.TryGetValue(id, out texto) ? texto : id;
 	}
 	
 	/// <summary>
 	/// Reads every element named elemento from XML/textos: its id and the attribute campo + the
 	/// language's suffix (campo "" gives "en"/"pt", campo "nome_" gives "nome_en"/"nome_pt").
 	/// </summary>
-	public static Dictionary<string, string> CarregarTextos(string elemento, string campo, Idioma i){
+	private static Dictionary<string, string> CarregarTextos(string elemento, string campo, Idioma i){
 		Dictionary<string, string> lista = new Dictionary<string, string>();
 		TextAsset aXml = Resources.Load("XML/textos") as TextAsset;
 		if(aXml == null){
@@ -94,7 +100,7 @@ public class Textos {
 		return lista;
 	}
 	
-	public static string SufixoDoIdioma(Idioma i){
+	private static string SufixoDoIdioma(Idioma i){
 		if(i == Idioma.PORTUGUESE)
 			return "pt";
 		return "en";
