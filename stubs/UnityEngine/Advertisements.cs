@@ -9,7 +9,6 @@ namespace UnityEngine.Advertisements
     public class ShowOptions
     {
         public Action<ShowResult> resultCallback { get; set; }
-        public string gamerSid { get; set; }
     }
 
     public static class Advertisement
@@ -18,19 +17,14 @@ namespace UnityEngine.Advertisements
         private static int quadrosRestantes;
         private static ShowOptions opcoesAtuais;
 
-        public static bool isSupported => true;
         public static bool isInitialized { get; private set; }
         public static bool isShowing => quadrosRestantes > 0;
 
         public static void Initialize(string gameId) => Initialize(gameId, false);
         public static void Initialize(string gameId, bool testMode) { isInitialized = true; }
 
-        public static bool IsReady() => IsReady(null);
         public static bool IsReady(string placementId) => !isShowing;
 
-        public static void Show() => Show(null, null);
-        public static void Show(string placementId) => Show(placementId, null);
-        public static void Show(ShowOptions options) => Show(null, options);
         public static void Show(string placementId, ShowOptions options)
         {
             if (isShowing) { options?.resultCallback?.Invoke(ShowResult.Failed); return; }

@@ -4,7 +4,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Hosting.Host.Registrar(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Hosting.Host.Registrar("Warning: " + message);
         public static void LogError(object message)
         {
             Hosting.Host.Registrar("Error: " + message);

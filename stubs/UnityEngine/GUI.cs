@@ -9,7 +9,6 @@ namespace UnityEngine
     public class GUIStyleState
     {
         public Texture2D background;
-        public Color textColor = Color.black;
     }
 
     public class GUIStyle
@@ -129,21 +128,14 @@ namespace UnityEngine
         public static void Box(Rect r, string text) => Box(r, text, "box");
         public static void Box(Rect r, string text, GUIStyle style) => Registrar("Box", text, style, r, out _);
 
-        public static void Label(Rect r, string text) => Label(r, text, "label");
         public static void Label(Rect r, string text, GUIStyle style) => Registrar("Label", text, style, r, out _);
         public static void Label(Rect r, Texture image) => Label(r, image, "label");
         public static void Label(Rect r, Texture image, GUIStyle style) => Registrar("Label", Nome(image), style, r, out _);
 
         // True on the release frame of a click inside it, for the first control hit.
-        public static bool Button(Rect r, string text) => Button(r, text, "button");
-        public static bool Button(Rect r, Texture image) => Button(r, image, "button");
-        public static bool Button(Rect r, Texture image, GUIStyle style) => Botao("Button", Nome(image), style, r);
         public static bool Button(Rect r, string text, GUIStyle style) => Botao("Button", text, style, r);
 
         // True on every frame the pointer is held down inside it (first control hit).
-        public static bool RepeatButton(Rect r, string text) => RepeatButton(r, text, "button");
-        public static bool RepeatButton(Rect r, Texture image) => RepeatButton(r, image, "button");
-        public static bool RepeatButton(Rect r, Texture image, GUIStyle style) => Botao("RepeatButton", Nome(image), style, r);
         public static bool RepeatButton(Rect r, string text, GUIStyle style) => Botao("RepeatButton", text, style, r);
 
         private static bool Botao(string tipo, string texto, GUIStyle estilo, Rect r)
@@ -162,9 +154,6 @@ namespace UnityEngine
             }
             return false;
         }
-
-        public static float HorizontalSlider(Rect r, float value, float leftValue, float rightValue) =>
-            HorizontalSlider(r, value, leftValue, rightValue, "horizontalslider", "horizontalsliderthumb");
 
         // A press inside sets the value from the pointer's x: min + (x - rect.x) / rect.width * (max - min).
         public static float HorizontalSlider(Rect r, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb)

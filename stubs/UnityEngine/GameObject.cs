@@ -20,7 +20,6 @@ namespace UnityEngine
         public string tag { get => _tag; set => _tag = value ?? "Untagged"; }
         public int layer { get; set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool registrar)

@@ -10,7 +10,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
@@ -24,7 +23,7 @@ namespace UnityEngine
             public readonly HashSet<KeyCode> teclas = new HashSet<KeyCode>();
             public readonly Dictionary<string, float> botoes = new Dictionary<string, float>();
             public readonly List<Touch> toques = new List<Touch>();
-            public bool mouseDown, mouseHeld, mouseUp;
+            public bool mouseHeld, mouseUp;
             public Vector2 ponteiro;          // IMGUI coordinates (top-left origin)
         }
 
@@ -40,16 +39,11 @@ namespace UnityEngine
         internal static void EndFrame() { atual = new Quadro(); }
 
         public static bool GetKeyDown(KeyCode k) => atual.teclas.Contains(k);
-        public static bool GetKey(KeyCode k) => atual.teclas.Contains(k);
         public static bool GetButtonDown(string nome) => atual.botoes.ContainsKey(nome);
         public static bool GetButton(string nome) => atual.botoes.ContainsKey(nome);
         public static float GetAxis(string nome) => atual.botoes.TryGetValue(nome, out float v) ? v : 0f;
 
-        public static bool GetMouseButtonDown(int b) => b == 0 && atual.mouseDown;
-        public static bool GetMouseButton(int b) => b == 0 && atual.mouseHeld;
         public static bool GetMouseButtonUp(int b) => b == 0 && atual.mouseUp;
-        // Unity's mouse position has a bottom-left origin.
-        public static Vector3 mousePosition => new Vector3(atual.ponteiro.x, Screen.height - atual.ponteiro.y, 0);
 
         public static int touchCount => atual.toques.Count;
         public static Touch GetTouch(int i) => atual.toques[i];

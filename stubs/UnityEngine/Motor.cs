@@ -185,7 +185,6 @@ namespace UnityEngine
             }
             ParaCada("Update", mb => mb.iniciado);
             Coroutine.Retomar();
-            ParaCada("LateUpdate", mb => mb.iniciado);
 
             Renderer.VerificarVisibilidade();
 

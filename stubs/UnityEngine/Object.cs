@@ -53,10 +53,8 @@ namespace UnityEngine
                 .SelectMany(g => g.components).FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
-        public static Object Instantiate(Object original) => Clonagem.Clonar(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
             Clonagem.Clonar(original, position, rotation);
-        public static T Instantiate<T>(T original) where T : Object => (T)Clonagem.Clonar(original, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Clonagem.Clonar(original, position, rotation);
     }

@@ -33,8 +33,6 @@ namespace UnityEngine
         }
 
         public void SetTexture(string propriedade, Texture t) => texturas[propriedade] = t;
-        public Texture GetTexture(string propriedade) => texturas.TryGetValue(propriedade, out Texture t) ? t : null;
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
     }
 
     public class Renderer : Component
@@ -56,8 +54,6 @@ namespace UnityEngine
             }
             set => sharedMaterial = value;
         }
-
-        public bool isVisible => vistos.Contains(this);
 
         private static readonly HashSet<Renderer> vistos = new HashSet<Renderer>();
         public const float DistanciaDeVisao = 60f;
@@ -103,10 +99,8 @@ namespace UnityEngine
     // Each Emit() counts one emission in particleCount.
     public class ParticleEmitter : Component
     {
-        public bool emit = true;
         public int particleCount { get; private set; }
         public void Emit() => particleCount++;
-        public void Emit(int count) => particleCount += count;
     }
 
     public static class RenderSettings
@@ -139,7 +133,6 @@ namespace UnityEngine
         public void CrossFade(string nome) => CrossFade(nome, 0.3f);
         public void CrossFade(string nome, float fadeLength) => clipTocando = nome;
         public bool IsPlaying(string nome) => clipTocando == nome;
-        public bool isPlaying => clipTocando != null;
         public void Stop() => clipTocando = null;
     }
 
@@ -173,7 +166,6 @@ namespace UnityEngine
 
         internal static readonly List<string> tocadosNoPonto = new List<string>();
 
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => PlayClipAtPoint(clip, position, 1f);
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) =>
             tocadosNoPonto.Add(clip != null ? clip.name : "(null)");
     }

@@ -131,7 +131,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
         public ContactPoint[] contacts { get; internal set; }
     }
 
@@ -142,12 +141,10 @@ namespace UnityEngine
         public float distance { get; internal set; }
         public Collider collider { get; internal set; }
         public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
     }
 
     public static class Physics
     {
-        public const int AllLayers = -1;
         public const int DefaultRaycastLayers = -1;
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 

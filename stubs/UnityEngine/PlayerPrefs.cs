@@ -11,7 +11,6 @@ namespace UnityEngine
         {
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
             public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
-            public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
         }
 
         static Dados dados;
@@ -27,15 +26,13 @@ namespace UnityEngine
             }
         }
 
-        static void Remover(string key) { D.strings.Remove(key); D.floats.Remove(key); D.ints.Remove(key); }
+        static void Remover(string key) { D.strings.Remove(key); D.floats.Remove(key); }
 
         public static void SetString(string key, string value) { Remover(key); D.strings[key] = value; }
         public static void SetFloat(string key, float value) { Remover(key); D.floats[key] = value; }
-        public static void SetInt(string key, int value) { Remover(key); D.ints[key] = value; }
         public static string GetString(string key, string defaultValue = "") => D.strings.TryGetValue(key, out var v) ? v : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => D.floats.TryGetValue(key, out var v) ? v : defaultValue;
-        public static int GetInt(string key, int defaultValue = 0) => D.ints.TryGetValue(key, out var v) ? v : defaultValue;
-        public static bool HasKey(string key) => D.strings.ContainsKey(key) || D.floats.ContainsKey(key) || D.ints.ContainsKey(key);
+        public static bool HasKey(string key) => D.strings.ContainsKey(key) || D.floats.ContainsKey(key);
 
         public static void Save()
         {

@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
         public override string ToString() => text;
@@ -29,8 +28,6 @@ namespace UnityEngine
             if (arquivo == null) return null;
             return new TextAsset(File.ReadAllText(arquivo)) { name = Path.GetFileName(path) };
         }
-
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
         public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
         public static Object[] LoadAll(string path, Type systemTypeInstance)

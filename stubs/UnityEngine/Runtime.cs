@@ -54,7 +54,6 @@ namespace UnityScript.Lang
         public object this[int i] { get => itens[i]; set => itens[i] = value; }
 
         public int Push(object valor) { itens.Add(valor); return itens.Count; }
-        public void Add(object valor) => itens.Add(valor);
 
         public object Shift()
         {
@@ -80,8 +79,6 @@ namespace UnityScript.Lang
     public static class UnityBuiltins
     {
         public static int parseInt(float v) => (int)v;
-        public static int parseInt(double v) => (int)v;
-        public static int parseInt(int v) => v;
 
         // Parses the leading integer of the text ("12abc" -> 12); no digits -> 0.
         public static int parseInt(string s)
@@ -106,6 +103,5 @@ namespace UnityScript.Lang
                     return f;
             return 0;
         }
-        public static float parseFloat(float v) => v;
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
 
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime => emFixo ? fixedDeltaTime : _deltaTime;
-        public static float unscaledDeltaTime => quadro;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get; private set; }
         public static int frameCount { get; private set; }

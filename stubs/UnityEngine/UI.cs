@@ -9,8 +9,6 @@ namespace UnityEngine.Events
     {
         private readonly List<UnityAction> ouvintes = new List<UnityAction>();
         public void AddListener(UnityAction a) => ouvintes.Add(a);
-        public void RemoveListener(UnityAction a) => ouvintes.Remove(a);
-        public void RemoveAllListeners() => ouvintes.Clear();
         public void Invoke() { foreach (UnityAction a in ouvintes.ToArray()) a(); }
     }
 }
@@ -35,7 +33,6 @@ namespace UnityEngine.UI
 
     public abstract class Graphic : UIBehaviour
     {
-        public Color color = Color.white;
         public RectTransform rectTransform =>
             GetComponent<RectTransform>() ?? gameObject.AddComponent<RectTransform>();
     }

@@ -22,8 +22,6 @@ namespace UnityEngine.Hosting
         public static IReadOnlyList<string> OpenedURLs => urls;
         public static IReadOnlyList<string> Log => log;
         public static string CurrentScene { get; private set; }
-        /// <summary>How many times Handheld.Vibrate was called.</summary>
-        public static int Vibrations => Handheld.vibracoes;
 
         public static void RegisterScene(string name, Action build) => cenas[name] = build;
         public static void RegisterAsset(string path, Object asset) => assets[path] = asset;

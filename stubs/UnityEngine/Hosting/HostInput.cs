@@ -25,7 +25,7 @@ namespace UnityEngine.Hosting
         {
             Input.Quadro q = Input.proximo;
             q.ponteiro = new Vector2(x, y);
-            q.mouseDown = q.mouseHeld = true;
+            q.mouseHeld = true;
             Frame();
             q = Input.proximo;
             q.ponteiro = new Vector2(x, y);
@@ -40,7 +40,6 @@ namespace UnityEngine.Hosting
             {
                 Input.Quadro q = Input.proximo;
                 q.ponteiro = new Vector2(x, y);
-                q.mouseDown = i == 0;
                 q.mouseHeld = true;
                 q.toques.Add(new Touch { phase = TouchPhase.Moved, position = new Vector2(x, UnityEngine.Screen.height - y), deltaPosition = new Vector2(0, dy) });
                 Frame();
@@ -80,8 +79,5 @@ namespace UnityEngine.Hosting
             Motor.ObjetosDaCena().Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.GetComponents<Text>()).Where(t => t.enabled)
                 .Select(t => t.gameObject.name + ": " + t.text).ToList();
-
-        // Clip names passed to AudioSource.PlayClipAtPoint, in order.
-        public static IReadOnlyList<string> Sounds => AudioSource.tocadosNoPonto;
     }
 }
