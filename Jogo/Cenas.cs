@@ -1,6 +1,5 @@
 // Stands in for the project's scene files and Resources folder: the scenes "Splash", "Jogo" and "Anuncios" wired
 // as the inspector would, and blank placeholder assets with only the components, children and names the code looks up.
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Hosting;
 using UnityEngine.UI;
@@ -372,7 +371,6 @@ static class Cenas
 			gm.item = caixaSurpresa;
 			gm.ima = ima;
 			gm.jogador = jogador;
-			gm.jogadorCollider = capsula;
 			gm.rBodyJogador = corpo;
 			gm.animacoesQualario = animacao;
 			gm.layersCheckMoeda = 1 << camadaObstaculo;
@@ -396,7 +394,6 @@ static class Cenas
 			gm.cameraMenu = cameraMenuGO.AddComponent<Camera>();
 			GUIMenuVisual menuVisual = cameraMenuGO.AddComponent<GUIMenuVisual>();
 			menuVisual.enabled = false;
-			menuVisual.cameraDoMenu = cameraMenuGO.AddComponent<CameraNoMenu>();
 			menuVisual.coberturas = (VisualDoQualario[])coberturas.Clone();
 			menuVisual.roupas = (VisualDoQualario[])roupas.Clone();
 			menuVisual.oculos = (VisualDoQualario[])oculos.Clone();

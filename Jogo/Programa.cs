@@ -42,15 +42,7 @@ public static class Programa
 				if (!Comando(p, saida))
 					saida.WriteLine("comando desconhecido: " + linha);
 			}
-			catch (FormatException)
-			{
-				saida.WriteLine("comando mal formado: " + linha);
-			}
-			catch (ArgumentException)
-			{
-				saida.WriteLine("comando mal formado: " + linha);
-			}
-			catch (IndexOutOfRangeException)
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
 			{
 				saida.WriteLine("comando mal formado: " + linha);
 			}

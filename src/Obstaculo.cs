@@ -21,7 +21,7 @@ public class Obstaculo : MonoBehaviour {
 	public virtual Transform GetSlotDeItem( float z ){
 		if( slotsDeItem != null ){
 			foreach( Transform slot in slotsDeItem ){
-				if( slot && Mathf.Abs( slot.position.z - z ) < 0.75f )
+				if( Mathf.Abs( slot.position.z - z ) < 0.75f )
 					return slot;
 			}
 		}
@@ -43,7 +43,6 @@ public class Obstaculo : MonoBehaviour {
 	/// </summary>
 	public virtual void Desativar(){
 		GetComponent<Collider>().isTrigger = false;
-		colidiu = false;
 		gameObject.SetActive( false );
 	}
 

@@ -102,7 +102,7 @@ public class ComprasPlugin
 				respGO.SendMessage("NaoRecebeuComprados", "ok");
 				return;
 			}
-			foreach (string codigo in comprados.ToArray())
+			foreach (string codigo in comprados)
 				respGO.SendMessage("SucessoNaCompra", codigo);
 			respGO.SendMessage("ComprasResgatadas", "ok");
 		}));

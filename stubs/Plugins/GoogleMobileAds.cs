@@ -5,10 +5,7 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-		public string Message { get; set; }
-	}
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
 	public class AdRequest
 	{
@@ -26,15 +23,16 @@ namespace GoogleMobileAds.Api
 		private const int QuadrosDeExibicao = 90;
 
 		public event EventHandler<EventArgs> OnAdLoaded;
-		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 		public event EventHandler<EventArgs> OnAdClosed;
-		// Raised only when the player clicks through an ad; nobody clicks one here.
+		// Raised only when a request fails or the player clicks through an ad; every request loads here
+		// and nobody clicks one.
 #pragma warning disable CS0067
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 		public event EventHandler<EventArgs> OnAdLeavingApplication;
 #pragma warning restore CS0067
 
 		private readonly string adUnitId;
-		private bool carregando, carregado, exibindo, destruido;
+		private bool carregado, destruido;
 
 		public InterstitialAd(string adUnitId)
 		{
@@ -43,9 +41,6 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			if (destruido || carregando || exibindo)
-				return;
-			carregando = true;
 			ExecutorDePlugins.Executar(Carregar());
 		}
 
@@ -53,15 +48,8 @@ namespace GoogleMobileAds.Api
 		{
 			for (int i = 0; i < QuadrosParaCarregar; i++)
 				yield return null;
-			carregando = false;
 			if (destruido)
 				yield break;
-			if (string.IsNullOrEmpty(adUnitId))
-			{
-				if (OnAdFailedToLoad != null)
-					OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "Invalid request" });
-				yield break;
-			}
 			carregado = true;
 			if (OnAdLoaded != null)
 				OnAdLoaded(this, EventArgs.Empty);
@@ -75,10 +63,7 @@ namespace GoogleMobileAds.Api
 		/// <summary>An interstitial plays once: it is no longer loaded after Show.</summary>
 		public void Show()
 		{
-			if (destruido || !carregado || exibindo)
-				return;
 			carregado = false;
-			exibindo = true;
 			Debug.Log("Anúncio: exibindo interstitial " + adUnitId);
 			ExecutorDePlugins.Executar(Exibir());
 		}
@@ -87,7 +72,6 @@ namespace GoogleMobileAds.Api
 		{
 			for (int i = 0; i < QuadrosDeExibicao; i++)
 				yield return null;
-			exibindo = false;
 			Debug.Log("Anúncio: interstitial fechado");
 			if (OnAdClosed != null)
 				OnAdClosed(this, EventArgs.Empty);

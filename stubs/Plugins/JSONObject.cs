@@ -39,10 +39,7 @@ namespace Boomlagoon.JSON
 		/// <summary>Empty when the key is missing, as the plugin answers.</summary>
 		public string GetString(string chave)
 		{
-			JsonNode n = obj[chave];
-			if (n == null)
-				return string.Empty;
-			return n is JsonValue v && v.TryGetValue(out string s) ? s : n.ToJsonString();
+			return obj[chave] is JsonValue v && v.TryGetValue(out string s) ? s : string.Empty;
 		}
 
 		public bool GetBoolean(string chave)
@@ -60,13 +57,7 @@ namespace Boomlagoon.JSON
 
 		public void Add(string chave, bool valor) { obj[chave] = valor; }
 
-		public void Add(string chave, double valor) { obj[chave] = valor; }
-
-		public void Add(string chave, JSONObject valor)
-		{
-			// A node has one parent; an object already placed elsewhere is copied.
-			obj[chave] = valor.obj.Parent == null ? valor.obj : valor.obj.DeepClone();
-		}
+		public void Add(string chave, JSONObject valor) { obj[chave] = valor.obj; }
 
 		public override string ToString()
 		{
