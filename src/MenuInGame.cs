@@ -171,7 +171,7 @@ public partial class MenuInGame : MonoBehaviour {
 	public virtual void OnApplicationPause(bool pauseStatus){
 		//somente pausa se não estiver paunsado
 		
-		if(!Pausado() && RewardedAdsManager.GetResultado() != UnityAdsRewardedResult.ASSISTINDO)
+		if(!pausado && RewardedAdsManager.GetResultado() != UnityAdsRewardedResult.ASSISTINDO)
 			PauseToggle();
 	}
 	

@@ -2,7 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 7 (death), 8 (score screen), 9 (pause) and 17 (tips), played through Jogo's scenes.
+// Death and revive, the score screen, the pause menu and the tips in the track, played through Jogo's scenes.
 public class FimDeJogoTestes
 {
 	/// <summary>A new player (seeded draws) on the splash, with emeralds given through PlayerInfo and the tips option.</summary>
@@ -132,13 +132,10 @@ public class FimDeJogoTestes
 	public void PausaDoAplicativoSoPausaEBackRetoma()
 	{
 		using var jogo = Novo();
-		jogo.Rodar("esperar 6");
-		jogo.Chamar("UnityEngine.Hosting.Host", "ApplicationPause", true);
-		jogo.Rodar("esperar 0.1");
+		jogo.Rodar("esperar 6", "segundoplano", "esperar 0.1");
 		Assert.True(Escala(jogo) < 0.001f);
-		// Already paused: a second app pause must not toggle it back.
-		jogo.Chamar("UnityEngine.Hosting.Host", "ApplicationPause", true);
-		jogo.Rodar("esperar 0.1");
+		// Already paused: going to the background again must not toggle it back.
+		jogo.Rodar("segundoplano", "esperar 0.1");
 		Assert.True(Escala(jogo) < 0.001f);
 		Assert.Contains("Game paused", jogo.Rodar("tela"));
 		jogo.Rodar("botao Back");
@@ -156,6 +153,11 @@ public class FimDeJogoTestes
 		Assert.Contains("\"Jump\" [textoGrandeCentro]", tela);
 		Assert.Contains("Swipe up to jump over the obstacles.", tela);
 		Assert.True(Escala(jogo) < 0.001f);
+		// The app going to the background and back leaves the tip holding the game, without the pause menu.
+		tela = jogo.Rodar("segundoplano", "esperar 0.5", "tela");
+		Assert.True(Escala(jogo) < 0.001f);
+		Assert.Contains("\"OK\"", tela);
+		Assert.DoesNotContain("Game paused", tela);
 		jogo.Rodar("clicar 500 600", "esperar 0.1");
 		Assert.Equal(1f, Escala(jogo));
 		Assert.DoesNotContain("Jump", jogo.Rodar("tela"));
