@@ -1,5 +1,6 @@
 // Stands in for the project's scene files and Resources folder: the scenes "Splash", "Jogo" and "Anuncios" wired
 // as the inspector would, and blank placeholder assets with only the components, children and names the code looks up.
+using System.Xml.Linq;
 using UnityEngine;
 using UnityEngine.Hosting;
 using UnityEngine.UI;
@@ -51,6 +52,13 @@ static class Cenas
 	}
 
 	static AudioClip[] Sons() => new[] { somVazio };
+
+	/// <summary>Registers a blank clip for each name under the folder.</summary>
+	static void Sons(string pasta, params string[] nomes)
+	{
+		foreach (string som in nomes)
+			Host.RegisterAsset(pasta + som, AudioClip.Create(som, 22050, 1, 44100, false));
+	}
 
 	static T Ui<T>(GameObject pai, string nome, bool ativo = true) where T : Component
 	{
@@ -127,13 +135,20 @@ static class Cenas
 		Filho(nuvem, "Brilho", Vector3.zero);
 		Transporte("SkateVoador", true, false);
 		Transporte("TapeteVoador", true, true);
-		foreach (string som in new[] { "AE004_quibe_mudando_faixa", "AE006_hoverboard_mudando_faixa", "AE007_hoverboard_pulando",
+		Sons("Audio/Transportes/", "AE004_quibe_mudando_faixa", "AE006_hoverboard_mudando_faixa", "AE007_hoverboard_pulando",
 			"AE008_camelo_mudando_faixa", "AE009_camelo_pulando", "AE010_nuvem_mudando_faixa", "AE011_nuvem_pulando",
-			"AE012_tapete_mudando_faixa", "AE013_tapete_pulando" })
-			Host.RegisterAsset("Audio/Transportes/" + som, AudioClip.Create(som, 22050, 1, 44100, false));
+			"AE012_tapete_mudando_faixa", "AE013_tapete_pulando");
+		Sons("Audio/", "Mudar_Faixa");
+		Sons("Audio/Interface/", "som_de_clique", "som_de_alternar_botoes", "som_de_comprar", "som_de_equipar",
+			"som_de_desequipar", "abrir_fechar_menu", "trilha_tela_de_pontos", "camelo_level_up", "camelo_ganhando_xp");
+		// One icon per achievement of XML/conquistas.
+		foreach (XElement conquista in XDocument.Parse(Resources.Load("XML/conquistas").ToString()).Root.Elements())
+		{
+			string codigo = (string)conquista.Attribute("codigo");
+			Host.RegisterAsset("GUI/Conquistas/" + codigo, new Texture2D(108, 108) { name = codigo });
+		}
 
-		// Accessories (codes in NOTAS.md): the defaults are free.
-		// Names as the Acessorio texts of XML/textos.
+		// Accessories: the defaults are free. Names as the Acessorio texts of XML/textos.
 		coberturas = new[] {
 			Acessorio("c000", "No hat", TipoDeParteQualario.COBERTURA, 0),
 			Acessorio("c001", "Fez", TipoDeParteQualario.COBERTURA, 500),
@@ -171,7 +186,6 @@ static class Cenas
 				Filho(p, "SlotObstaculo2", new Vector3(55f, 0f, 0f)).transform,
 				Filho(p, "SlotObstaculo3", new Vector3(80f, 0f, 1.5f)).transform }
 			: new Transform[0];
-		Host.RegisterAsset("Cenarios/" + nome, p);
 		return p;
 	}
 
@@ -235,8 +249,7 @@ static class Cenas
 		{
 			GameObject splash = Filho(cena, "SplashScreen", Vector3.zero);
 			GUISplashScreen s = splash.AddComponent<GUISplashScreen>();
-			s.logoQualario = Filho(splash, "LogoQualario", Vector3.zero);
-			s.logoQualario.SetActive(false);
+			s.logoQualario = Ui<Image>(splash, "LogoQualario", false).gameObject;
 
 			GameObject analytics = Filho(cena, "AnalyticsHelper", Vector3.zero);
 			analytics.AddComponent<AnalyticsHelper>().analytics = analytics.AddComponent<GoogleAnalyticsV4>();

@@ -8,12 +8,31 @@ using UnityEngine.Hosting;
 public static class Programa
 {
 	static bool iniciado;
+	static int urlsMostradas, logMostrado;
 
+	/// <summary>Arguments: the command file and/or a platform name (RuntimePlatform, default Android).
+	/// The system language follows the machine's UI culture.</summary>
 	public static int Main(string[] args)
 	{
-		using (TextReader comandos = args.Length > 0 ? File.OpenText(args[0]) : Console.In)
+		Host.SystemLanguage = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "pt" ? SystemLanguage.Portuguese : SystemLanguage.English;
+		string arquivo = null;
+		foreach (string a in args)
+			if (!char.IsDigit(a[0]) && Enum.TryParse(a, true, out RuntimePlatform plataforma))
+				Host.Platform = plataforma;
+			else
+				arquivo = a;
+		using (TextReader comandos = arquivo != null ? File.OpenText(arquivo) : Console.In)
 			Executar(comandos, Console.Out);
 		return 0;
+	}
+
+	/// <summary>Prints what the game handed to the platform since the last call: opened addresses and log lines.</summary>
+	static void MostrarPlataforma(TextWriter saida)
+	{
+		for (; urlsMostradas < Host.OpenedURLs.Count; urlsMostradas++)
+			saida.WriteLine("abriu: " + Host.OpenedURLs[urlsMostradas]);
+		for (; logMostrado < Host.Log.Count; logMostrado++)
+			saida.WriteLine("log: " + Host.Log[logMostrado]);
 	}
 
 	/// <summary>
@@ -28,6 +47,7 @@ public static class Programa
 			Cenas.Registrar();
 			Host.LoadScene("Splash");
 			Host.Frame();
+			MostrarPlataforma(saida);
 		}
 		string linha;
 		while (!Host.QuitRequested && (linha = comandos.ReadLine()) != null)
@@ -46,7 +66,10 @@ public static class Programa
 			{
 				saida.WriteLine("comando mal formado: " + linha);
 			}
+			MostrarPlataforma(saida);
 		}
+		// Unity writes PlayerPrefs when the application quits.
+		PlayerPrefs.Save();
 		if (Host.QuitRequested)
 			saida.WriteLine("o jogo saiu (Application.Quit)");
 	}
@@ -93,6 +116,11 @@ public static class Programa
 				TipoDeBrinde tipo = p[1] == "moedas" ? TipoDeBrinde.MOEDAS
 					: p[1] == "esmeraldas" ? TipoDeBrinde.ESMERALDAS : throw new FormatException();
 				PushNotificationsHelper.ReceberNotificacao(tipo, int.Parse(p[2], CultureInfo.InvariantCulture), string.Join(" ", p, 3, p.Length - 3));
+				return true;
+			case "segundoplano":
+				Host.ApplicationPause(true);
+				Host.ApplicationPause(false);
+				Host.Frame();
 				return true;
 			case "tela":
 				foreach (DrawnControl c in Host.Screen)

@@ -88,7 +88,7 @@ namespace UnityEngine
         {
             Rect abs = new Rect(deslocamento.x + r.x, deslocamento.y + r.y, r.width, r.height);
             tela = NaTela(abs);
-            desenhados.Add(new DrawnControl { Kind = tipo, Text = texto ?? "", Style = estilo == null ? "" : estilo.NomeVisivel, Rect = tela });
+            desenhados.Add(new DrawnControl { Kind = tipo, Text = texto ?? "", Style = estilo == null ? "" : estilo.NomeVisivel, Rect = tela, Alpha = color.a });
             proximoNome = null;
             Vector2 p = Input.atual.ponteiro;
             return tela.Contains(p) && NaTela(recorte).Contains(p);

@@ -15,7 +15,7 @@ namespace UnityEngine.Hosting
 
         public static string ResourcesFolder { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
         public static string PrefsPath { get; set; } = Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Qualario", "prefs.json");
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Qualario", "prefs.json");
         public static RuntimePlatform Platform { get; set; } = RuntimePlatform.Android;
         public static SystemLanguage SystemLanguage { get; set; } = SystemLanguage.English;
         public static bool QuitRequested { get; internal set; }

@@ -13,9 +13,11 @@ namespace UnityEngine.Hosting
         public string Text;   // text, or texture name
         public string Style;
         public Rect Rect;     // screen rectangle (top-left origin)
+        public float Alpha;   // GUI.color's alpha when drawn
 
         public override string ToString() => string.Format(CultureInfo.InvariantCulture,
-            "{0} \"{1}\" [{2}] at ({3:0},{4:0}) {5:0}x{6:0}", Kind, Text, Style, Rect.x, Rect.y, Rect.width, Rect.height);
+            "{0} \"{1}\" [{2}] at ({3:0},{4:0}) {5:0}x{6:0}", Kind, Text, Style, Rect.x, Rect.y, Rect.width, Rect.height)
+            + (Alpha < 1f ? string.Format(CultureInfo.InvariantCulture, " alfa {0:0.##}", Alpha) : "");
     }
 
     public static partial class Host
@@ -75,9 +77,10 @@ namespace UnityEngine.Hosting
 
         public static IReadOnlyList<DrawnControl> Screen => GUI.ultimaTela;
 
+        // The enabled texts ("name: text") and images ("name [imagem]") of the active objects.
         public static IEnumerable<string> UITexts =>
             Motor.ObjetosDaCena().Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.GetComponents<Text>()).Where(t => t.enabled)
-                .Select(t => t.gameObject.name + ": " + t.text).ToList();
+                .SelectMany(g => g.GetComponents<Graphic>()).Where(t => t.enabled)
+                .Select(t => t.gameObject.name + (t is Text texto ? ": " + texto.text : " [imagem]")).ToList();
     }
 }
