@@ -76,6 +76,13 @@ public class GUIMenuOptions : MenuOptions {
 					TrocarIdioma(1);
 				
 				GUI.Label( new Rect( 215, 646, 534, 2 ), string.Empty, "tracejado" );
+				GUI.Label( new Rect( 214, 660, 300, 50 ), textos.GetTexto(TextosEnum.SOCIAL), "textoMedioGrandeEsquerda" );
+				if( socialSlider > 0.5f )
+					socialSlider = GUI.HorizontalSlider( new Rect( 658, 650, 106, 39 ), socialSlider, 0f, 1f, "bgSlider", "btSlider" );
+				else
+					socialSlider = GUI.HorizontalSlider( new Rect( 658, 650, 106, 39 ), socialSlider, 0f, 1f, "bgSlider", "btSliderDesligado" );
+				
+				GUI.Label( new Rect( 215, 710, 534, 2 ), string.Empty, "tracejado" );
 			GUI.EndGroup();
 			
 			GUI.BeginGroup( guiRects.grCreditos );

@@ -7,6 +7,7 @@ public class MenuOptions : SubMenuPrincipal {
 	protected float vibrarSlider;
 	protected float dicasSlider;
 	protected float modoEconomicoSlider;
+	protected float socialSlider;
 	
 	protected Idioma idioma;
 	Opcoes opcoes;
@@ -31,6 +32,7 @@ public class MenuOptions : SubMenuPrincipal {
 		vibrarSlider = Utilidades.BooleanToInt(opcoes.GetVibrar());
 		dicasSlider = Utilidades.BooleanToInt(opcoes.GetDicas());
 		modoEconomicoSlider = Utilidades.BooleanToInt(opcoes.GetModoEconomico());
+		socialSlider = opcoes.GetSocialEmInt();
 		
 		idioma = opcoes.GetIdioma();
 		idiomaStr = GetIdiomaString(idioma);
@@ -87,6 +89,20 @@ public class MenuOptions : SubMenuPrincipal {
 		
 		if (modoEconomicoSlider != (opcoes.GetModoEconomicoEmInt())){
 			opcoes.SetModoEconomico(Utilidades.FloatToBoolean(modoEconomicoSlider));
+			
+			Utilidades.SomDeClique();
+		}
+		
+		if(socialSlider > 0.5f)
+			socialSlider = 1;
+		else
+			socialSlider = 0;
+		
+		if (socialSlider != (opcoes.GetSocialEmInt())){
+			if (socialSlider == 1)
+				LogarNoSocial();
+			else
+				DeslogarDoSocial();
 			
 			Utilidades.SomDeClique();
 		}

@@ -43,6 +43,7 @@ public enum TextosEnum {
 	REVIVER,
 	SAINDO,
 	SIM,
+	SOCIAL,
 	STATUS,
 	TRABALHANDO,
 	TWEETAR,

@@ -4,15 +4,15 @@ using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 10 (store), 20 (interstitial), 21 (social), 22 (push gift), 23 (analytics) and 7's video revive.
+// The store, the interstitial on the loading screen, social sign-in and sync, the push gift, analytics and the video revive.
 public class ServicosTestes
 {
-	// A saved player (tips off): "pi" counters given as JSON members, the social option and ads removal.
-	static JogoIsolado Jogador(string pi = "", bool social = false, bool removeuAds = false)
+	// A saved player (tips off): "pi" counters given as JSON members and ads removal.
+	static JogoIsolado Jogador(string pi = "", bool removeuAds = false)
 	{
 		var jogo = new JogoIsolado();
-		string pij = "{\"pi\":{" + pi + "},\"op\":{\"v\":true,\"a\":true,\"i\":\"ENGLISH\",\"d\":false,\"m\":false,\"g\":"
-			+ (social ? "true" : "false") + "},\"pp\":{\"ra\":" + (removeuAds ? "true" : "false") + "}}";
+		string pij = "{\"pi\":{" + pi + "},\"op\":{\"v\":true,\"a\":true,\"i\":\"ENGLISH\",\"d\":false,\"m\":false,\"g\":false},"
+			+ "\"pp\":{\"ra\":" + (removeuAds ? "true" : "false") + "}}";
 		File.WriteAllText(Path.Combine(jogo.PastaPrefs, "PlayerPrefs.json"),
 			JsonSerializer.Serialize(new { strings = new Dictionary<string, string> { ["pij"] = pij } }));
 		return jogo;
@@ -129,10 +129,25 @@ public class ServicosTestes
 	}
 
 	[Fact]
-	public void SocialSincronizaPlacaresConquistasENuvem()
+	public void SocialLigadoNasOpcoesSincronizaPlacaresConquistasENuvem()
 	{
-		// The account already holds a better score, a worse distance, an achievement and a cloud save.
-		using var jogo = Jogador("\"mp\":500,\"md\":100,\"m\":100,\"e\":10", social: true);
+		// The social row of Options signs in (the Stats board button shows) and out; the saved choice stays on.
+		string pasta;
+		using (var antes = Jogador("\"mp\":500,\"md\":100,\"m\":100,\"e\":10"))
+		{
+			pasta = antes.PastaPrefs;
+			antes.Rodar(TextosTestes.abrirOpcoes);
+			antes.Rodar("clicar 620 650");
+			Assert.True((bool)antes.Chamar("PlataformasSociais", "Logado"));
+			Assert.Contains("[btLeaderboards]", antes.Rodar("clicar 660 55", "esperar 1", "clicar 75 1238", "esperar 1", "tela"));
+			antes.Rodar("clicar 660 55", "esperar 1", "clicar 670 1230", "esperar 1", "clicar 540 650");
+			Assert.False((bool)antes.Chamar("PlataformasSociais", "Logado"));
+			antes.Rodar("clicar 620 650", "clicar 660 55", "esperar 1");
+			Assert.True(Salvo(antes).GetProperty("op").GetProperty("g").GetBoolean());
+		}
+
+		// After a restart the account already holds a better score, a worse distance, an achievement and a cloud save.
+		using var jogo = new JogoIsolado(pasta);
 		jogo.Chamar("PlataformasSociais", "SignIn");
 		jogo.Chamar("PlataformasSociais", "AtualizarLeaderboard", "YOUR_LEADERBOARD_ID_0", 900);
 		jogo.Chamar("PlataformasSociais", "AtualizarLeaderboard", "YOUR_LEADERBOARD_ID_1", 50);
