@@ -3,7 +3,5 @@
 public enum CodigoDicas {
 	DI000,
 	DI001,
-	DI002,
-	DI003,
-	DI004
+	DI002
 }

@@ -3,16 +3,14 @@ using UnityEngine.Advertisements;
 
 /// <summary>
 /// Rewarded video used to revive without emeralds. MostrarVideo plays the Unity Ads video and
-/// the result moves AGUARDANDO -> ASSISTINDO -> CONCLUIDO (or PULADO / FALHOU); Aguardar puts it
-/// back to AGUARDANDO after the revive. At most maxVideosPorPartida videos per run.
+/// the result moves AGUARDANDO -> ASSISTINDO -> CONCLUIDO (a skipped or failed video goes back to
+/// AGUARDANDO); Aguardar puts it back to AGUARDANDO after the revive.
 /// </summary>
 public static class RewardedAdsManager
 {
-	private const string placement = "rewardedVideo";
-	private const int maxVideosPorPartida = 3;
+	private const string posicaoDoAnuncio = "rewardedVideo";
 
 	private static UnityAdsRewardedResult resultado = UnityAdsRewardedResult.AGUARDANDO;
-	private static int videosAssistidosNaPartida;
 	private static float ultimaPosXQueCompletouVideo;
 
 	public static UnityAdsRewardedResult GetResultado()
@@ -21,39 +19,29 @@ public static class RewardedAdsManager
 	}
 
 	/// <summary>
-	/// A video can be offered when the ad service has one ready and this run has not used up its
-	/// videos.
+	/// A video can be offered when the ad service has one ready.
 	/// </summary>
 	public static bool TemVideo()
 	{
-		return videosAssistidosNaPartida < maxVideosPorPartida && Advertisement.IsReady(placement);
+		return Advertisement.IsReady(posicaoDoAnuncio);
 	}
 
 	public static void MostrarVideo()
 	{
-		if (!Advertisement.IsReady(placement))
+		if (!Advertisement.IsReady(posicaoDoAnuncio))
 			return;
 		resultado = UnityAdsRewardedResult.ASSISTINDO;
 		ShowOptions opcoes = new ShowOptions();
 		opcoes.resultCallback = ResultadoDoVideo;
-		Advertisement.Show(placement, opcoes);
+		Advertisement.Show(posicaoDoAnuncio, opcoes);
 	}
 
 	private static void ResultadoDoVideo(ShowResult r)
 	{
-		switch (r)
-		{
-			case ShowResult.Finished:
-				videosAssistidosNaPartida++;
-				resultado = UnityAdsRewardedResult.CONCLUIDO;
-				break;
-			case ShowResult.Skipped:
-				resultado = UnityAdsRewardedResult.PULADO;
-				break;
-			case ShowResult.Failed:
-				resultado = UnityAdsRewardedResult.FALHOU;
-				break;
-		}
+		if (r == ShowResult.Finished)
+			resultado = UnityAdsRewardedResult.CONCLUIDO;
+		else
+			resultado = UnityAdsRewardedResult.AGUARDANDO;
 	}
 
 	public static void Aguardar()
@@ -62,11 +50,10 @@ public static class RewardedAdsManager
 	}
 
 	/// <summary>
-	/// Called when a run starts: the video count and the last rewarded x belong to one run.
+	/// Called when a run starts: the last rewarded x belongs to one run.
 	/// </summary>
 	public static void ZerarVideosAssistidosNaPartida()
 	{
-		videosAssistidosNaPartida = 0;
 		ultimaPosXQueCompletouVideo = 0;
 		resultado = UnityAdsRewardedResult.AGUARDANDO;
 	}

@@ -3,7 +3,5 @@
 public enum UnityAdsRewardedResult {
 	AGUARDANDO,
 	ASSISTINDO,
-	CONCLUIDO,
-	PULADO,
-	FALHOU
+	CONCLUIDO
 }

@@ -14,7 +14,7 @@ public class ConquistasTestes
 	{
 		var jogo = new JogoIsolado();
 		string pij = "{\"pi\":{\"lt\":0,\"et\":0,\"mt\":0,\"pt\":" + pt + ",\"dt\":" + dt + ",\"mm\":0,\"ml\":0,\"me\":0,\"md\":0,\"mp\":0,\"m\":" + m
-			+ ",\"e\":0,\"ta\":\"\",\"ca\":\"" + ca + "\",\"v\":\"1.0\",\"nv\":1,\"dr\":\"DI001DI002DI003DI004\"},\"tp\":{\"c\":\"\"}}";
+			+ ",\"e\":0,\"ta\":\"\",\"ca\":\"" + ca + "\",\"v\":\"1.0\",\"nv\":1,\"dr\":\"DI001DI002\"},\"tp\":{\"c\":\"\"}}";
 		File.WriteAllText(Path.Combine(jogo.PastaPrefs, "PlayerPrefs.json"),
 			JsonSerializer.Serialize(new { strings = new Dictionary<string, string> { ["pij"] = pij } }));
 		return jogo;

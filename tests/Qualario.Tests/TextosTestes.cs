@@ -68,7 +68,7 @@ public class TextosTestes
 			.Select(e => (string)e.Attribute("codigo")).ToArray();
 		string[] veiculos = Codigos("transportes.xml"), conquistas = Codigos("conquistas.xml");
 		string[] acessorios = { "c000", "c001", "c002", "c003", "r000", "r001", "r099", "oc000", "oc001" };
-		CodigoDicas[] dicas = { CodigoDicas.DI001, CodigoDicas.DI002, CodigoDicas.DI003, CodigoDicas.DI004 };
+		CodigoDicas[] dicas = { CodigoDicas.DI001, CodigoDicas.DI002 };
 		Assert.Equal(5, veiculos.Length);
 		Assert.Equal(10, conquistas.Length);
 
