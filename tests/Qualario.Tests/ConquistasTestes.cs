@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Text.Json;
 using Xunit;
 
-// Jobs 12 (achievements screen) and 8's achievements page, and SistemaConquistas' rules.
+// The achievements screen, the score screen's achievements page and SistemaConquistas' rules.
 public class ConquistasTestes
 {
 	// A saved player (tips already seen) with these achievements, coins and lifetime totals.

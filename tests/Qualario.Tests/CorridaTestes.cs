@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 3 (run), 4 (controls) and 5 (pickups) played through Jogo's "Jogo" scene, then the lane and obstacle rules.
+// The run, its controls and pickups, played through Jogo's "Jogo" scene, then the lane and obstacle rules.
 public class CorridaTestes
 {
 	// Menu; tips off (they would pause the run); `antes` sets the player up; tap on Qualario.

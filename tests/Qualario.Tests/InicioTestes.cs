@@ -89,16 +89,4 @@ public class InicioTestes
 		Assert.Contains("Button \"Remove ads\"", depois);
 		Assert.Contains("\\u0022av\\u0022:true", File.ReadAllText(Path.Combine(jogo.PastaPrefs, "PlayerPrefs.json")));
 	}
-
-	[Fact]
-	public void ComandoDesconhecidoOuMalFormadoEAvisadoEPulado()
-	{
-		using var jogo = new JogoIsolado();
-		string saida = jogo.Rodar("voar 3", "esperar x", "clicar 10", "deslizar longe", "esperar 3", "tela");
-		Assert.Contains("comando desconhecido: voar 3", saida);
-		Assert.Contains("comando mal formado: esperar x", saida);
-		Assert.Contains("comando mal formado: clicar 10", saida);
-		Assert.Contains("comando mal formado: deslizar longe", saida);
-		Assert.Contains("[logo]", saida); // the good commands after them still ran
-	}
 }

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static TextosTestes;
 
-// Saves (job 16): PlayerInfo.Salvar writes the prefs file, the next start reads it back through GetPlayerInfo.
+// Saves: PlayerInfo.Salvar writes the prefs file, the next start reads it back through GetPlayerInfo.
 public class SavesTestes
 {
 	static object Info(JogoIsolado jogo, string metodo) => Ler(jogo.Chamar("PlayerInfo", "GetPlayerInfo"), metodo);

@@ -7,7 +7,7 @@ using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
 
-// Texts and languages (issue 5): Options (job 13), Stats (job 11), every text in both languages.
+// Texts and languages: the Options and Stats screens, every text in both languages.
 public class TextosTestes
 {
 	internal static readonly string[] abrirOpcoes = { "esperar 4", "clicar 360 1260", "esperar 1", "clicar 670 1230", "esperar 1" };

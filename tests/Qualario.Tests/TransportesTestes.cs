@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-// Jobs 6 (riding the five vehicles) and 15 (the vehicles menu), with the rules they rest on.
+// Riding the five vehicles and the vehicles menu, with the rules they rest on.
 public class TransportesTestes
 {
 	// Menu bar → Montaria; buttons of GUITransportes (screen points).

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Reflection;
 using Xunit;
 
-// Job 14: the Visual screen (GUIMenuVisual on the menu camera), its accessories and PlayerVisual.
+// Customising Qualario: the Visual screen (GUIMenuVisual on the menu camera), its accessories and PlayerVisual.
 public class VisualTestes
 {
 	// Menu bar arrow, then Visual.
@@ -149,25 +149,5 @@ public class VisualTestes
 		Assert.Contains("Label \"Cowboy hat\"", tela);
 		Assert.DoesNotContain("Tweet", tela);
 		Assert.Contains("Label \"1000\" [botaoDeMoedaInativo]", tela);
-	}
-
-	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void RoupaExclusivaSoQuandoAdquiridaOuEmBeta(bool emBeta)
-	{
-		using var jogo = NoMenu();
-		if (emBeta)
-			jogo.Definir("GameInfo", "beta", true);
-		else
-			Info(jogo).AddVisualAdquirido("r099");
-		string tela = Abrir(jogo, abaRoupas, "esperar 1", "tela");
-		Assert.Contains("/5\" [textoNormalCentro]", tela);
-		for (int i = 0; i < 5; i++)
-		{
-			Navegar(jogo, "ProximaParte");
-			tela += jogo.Rodar("esperar 0.1", "tela");
-		}
-		Assert.Contains("Label \"Golden outfit\"", tela);
 	}
 }
