@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult { Failed, Skipped, Finished }
+    public enum ShowResult { Failed, Finished }
 
     public class ShowOptions
     {
@@ -17,11 +17,7 @@ namespace UnityEngine.Advertisements
         private static int quadrosRestantes;
         private static ShowOptions opcoesAtuais;
 
-        public static bool isInitialized { get; private set; }
         public static bool isShowing => quadrosRestantes > 0;
-
-        public static void Initialize(string gameId) => Initialize(gameId, false);
-        public static void Initialize(string gameId, bool testMode) { isInitialized = true; }
 
         public static bool IsReady(string placementId) => !isShowing;
 

@@ -39,7 +39,7 @@ namespace UnityEngine
         public static void Vibrate() => vibracoes++;
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {

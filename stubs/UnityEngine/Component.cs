@@ -32,11 +32,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Iniciar(this, routine);
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            Motor.Enviar(this, methodName, value);
-            return null;
-        }
 
         public static void print(object message) => Debug.Log(message);
     }

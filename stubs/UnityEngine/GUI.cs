@@ -43,8 +43,6 @@ namespace UnityEngine
         private static List<DrawnControl> desenhados = new List<DrawnControl>();
         internal static List<DrawnControl> ultimaTela = new List<DrawnControl>();
         private static bool pressaoTomada, cliqueTomado;
-        private static string proximoNome;
-        internal static string controleFocado;
 
         // Per OnGUI call state, as Unity resets it before each script's OnGUI.
         internal static void Reiniciar()
@@ -62,7 +60,6 @@ namespace UnityEngine
             Reiniciar();
             desenhados = new List<DrawnControl>();
             pressaoTomada = cliqueTomado = false;
-            proximoNome = null;
         }
 
         internal static void EndFrame() { ultimaTela = desenhados; }
@@ -89,7 +86,6 @@ namespace UnityEngine
             Rect abs = new Rect(deslocamento.x + r.x, deslocamento.y + r.y, r.width, r.height);
             tela = NaTela(abs);
             desenhados.Add(new DrawnControl { Kind = tipo, Text = texto ?? "", Style = estilo == null ? "" : estilo.NomeVisivel, Rect = tela, Alpha = color.a });
-            proximoNome = null;
             Vector2 p = Input.atual.ponteiro;
             return tela.Contains(p) && NaTela(recorte).Contains(p);
         }
@@ -170,7 +166,7 @@ namespace UnityEngine
             return value;
         }
 
-        public static void SetNextControlName(string name) { proximoNome = name; }
-        public static void FocusControl(string name) { controleFocado = name; }
+        public static void SetNextControlName(string name) { }
+        public static void FocusControl(string name) { }
     }
 }

@@ -55,7 +55,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
 
         public static GameObject Find(string name) =>
@@ -64,7 +63,6 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Motor.ObjetosDaCena().Where(g => g.activeInHierarchy && g._tag == tag).ToArray();
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
         /// <summary>Calls the method on every MonoBehaviour of this object (an IEnumerator result runs as a coroutine).</summary>
         public void SendMessage(string methodName, object value)
         {

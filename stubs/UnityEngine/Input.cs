@@ -6,7 +6,7 @@ namespace UnityEngine
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32,
         UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {

@@ -51,7 +51,6 @@ namespace UnityEngine
         public static Object FindObjectOfType(Type type) =>
             Motor.ObjetosDaCena().Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.components).FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
             Clonagem.Clonar(original, position, rotation);

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Force = 0, Impulse = 1, Acceleration = 5 }
 
     public class Rigidbody : Component
     {
@@ -122,25 +122,18 @@ namespace UnityEngine
     {
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public Collider thisCollider { get; internal set; }
-        public Collider otherCollider { get; internal set; }
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
         public ContactPoint[] contacts { get; internal set; }
     }
 
     public struct RaycastHit
     {
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
-        public Transform transform => collider?.transform;
     }
 
     public static class Physics
@@ -235,7 +228,7 @@ namespace UnityEngine
         static Collision Colisao(Collider outro, Collider este, Vector3 normal, Vector3 ponto) => new Collision
         {
             collider = outro,
-            contacts = new[] { new ContactPoint { point = ponto, normal = normal, thisCollider = este, otherCollider = outro } }
+            contacts = new[] { new ContactPoint { point = ponto, normal = normal } }
         };
 
         /// <summary>Sends to the MonoBehaviours of the collider's object (and of its Rigidbody's object if another).</summary>
@@ -265,13 +258,11 @@ namespace UnityEngine
                 if (!c.Conta || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 c.Caixa(out Vector3 min, out Vector3 max);
                 if (Dentro(origin, min, max)) continue;
-                if (Raio(origin, d, min, max, out float t, out int eixo) && t <= melhor)
+                if (Raio(origin, d, min, max, out float t) && t <= melhor)
                 {
                     melhor = t;
                     achou = true;
-                    Vector3 n = Vector3.zero;
-                    n[eixo] = d[eixo] > 0 ? -1f : 1f;
-                    hitInfo = new RaycastHit { point = origin + d * t, normal = n, distance = t, collider = c };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return achou;
@@ -284,12 +275,11 @@ namespace UnityEngine
         static bool Dentro(Vector3 p, Vector3 min, Vector3 max) =>
             p.x > min.x && p.x < max.x && p.y > min.y && p.y < max.y && p.z > min.z && p.z < max.z;
 
-        /// <summary>Slab test: distance to the box entry and the axis crossed.</summary>
-        static bool Raio(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float t, out int eixo)
+        /// <summary>Slab test: distance to the box entry.</summary>
+        static bool Raio(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float t)
         {
             float tmin = 0f, tmax = float.PositiveInfinity;
             t = 0f;
-            eixo = 0;
             for (int i = 0; i < 3; i++)
             {
                 if (Math.Abs(d[i]) < 1e-8f)
@@ -299,7 +289,7 @@ namespace UnityEngine
                 }
                 float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
                 if (t1 > t2) (t1, t2) = (t2, t1);
-                if (t1 > tmin) { tmin = t1; eixo = i; }
+                if (t1 > tmin) tmin = t1;
                 tmax = Math.Min(tmax, t2);
                 if (tmin > tmax) return false;
             }
