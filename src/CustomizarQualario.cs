@@ -305,10 +305,9 @@ public class CustomizarQualario : SubMenuPrincipal
             }
             i++;
         }
-        // If the code is not found, it falls back to the first (cheapest) item, shown under the
-        // last selected category type.
+        // If the code is not found, it falls back to the first (cheapest) item of that list.
         indiceParte = 0;
-        TrocarParte(tipoDeParte);
+        TrocarParte(_partes[0].tipo);
     }
 
     #endregion

@@ -344,8 +344,8 @@ public class GUIMenuVisual : CustomizarQualario
             return;
         }
         // When the free-item dialog is open, Back only closes the dialog and does not leave the
-        // screen.
-        if (Input.GetButtonDown("Back") && !saindo)
+        // screen. While the camera moves, Back waits, as the hidden back button does.
+        if (Input.GetButtonDown("Back") && !saindo && !animandoCamera)
         {
             if (pegandoItemGratis)
             {

@@ -101,13 +101,13 @@ public class PlayerVisual : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Reads cobertura and oculos directly, so both must exist; the hat may ask for the glasses to
-	/// be hidden.
+	/// The hat may ask for the glasses to be hidden; nothing changes while either part is missing.
 	/// </summary>
 	public void VerificarSeOcultaOculos( ) {
 		VisualDoQualario vmu = null;
-		vmu = (VisualDoQualario)cobertura.GetComponent( typeof( VisualDoQualario ) );
-		if( vmu ) {
+		if( cobertura )
+			vmu = (VisualDoQualario)cobertura.GetComponent( typeof( VisualDoQualario ) );
+		if( vmu && oculos ) {
 			if( vmu.ocultarOculos )
 				this.oculos.SetActive( false );
 			else

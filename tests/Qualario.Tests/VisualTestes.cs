@@ -44,7 +44,8 @@ public class VisualTestes
 	public void PersonalizaCompraVesteEVoltaComOVisualSalvo()
 	{
 		using var jogo = NoMenu();
-		string tela = Abrir(jogo, "tela");
+		// Back while the camera still moves in waits for it: the screen opens.
+		string tela = jogo.Rodar("clicar 360 1260", "esperar 1", "clicar 215 1238", "esperar 0.2", "botao Back", "esperar 3", "tela");
 		Assert.Contains("Label \"1/4\"", tela);
 		Assert.Contains("Label \"No hat\"", tela);
 		Assert.Contains("Label \"Wearing\"", tela);
@@ -82,6 +83,37 @@ public class VisualTestes
 		// Opened again, the previewed glasses show again.
 		jogo.Rodar("clicar 215 1238", "esperar 3", abaOculos, "esperar 1");
 		Assert.NotNull(jogo.Chamar("UnityEngine.GameObject", "Find", "oc000(Clone)"));
+	}
+
+	/// <summary>Sets an active part through PlayerInfo, as a cloud save of an older build does.</summary>
+	static void Vestir(JogoIsolado jogo, string codigo, string tipo)
+	{
+		object info = Info(jogo);
+		MethodInfo metodo = info.GetType().GetMethod("SetVisualAtivo");
+		metodo.Invoke(info, new[] { codigo, System.Enum.Parse(metodo.GetParameters()[1].ParameterType, tipo) });
+	}
+
+	[Fact]
+	public void SemChapeuOuOculosAtivosOVisualCarregaEMostraOsMaisBaratos()
+	{
+		using (var jogo = new JogoIsolado())
+		{
+			jogo.Rodar("esperar 0.1");
+			Vestir(jogo, "", "COBERTURA");
+			Vestir(jogo, "", "OCULOS");
+			Assert.DoesNotContain("Exception", jogo.Rodar("esperar 4"));
+			Assert.Contains("Label \"No hat\"", Abrir(jogo, "tela"));
+			Assert.Contains("Label \"No glasses\"", jogo.Rodar(abaOculos, "esperar 1", "tela"));
+		}
+		// A hat that hides glasses, with no glasses.
+		using (var jogo = new JogoIsolado())
+		{
+			jogo.Rodar("esperar 0.1");
+			Vestir(jogo, "c002", "COBERTURA");
+			Vestir(jogo, "", "OCULOS");
+			Assert.DoesNotContain("Exception", jogo.Rodar("esperar 4"));
+			Assert.NotNull(((dynamic)jogo.Chamar("PlayerVisual", "GetInstance")).cabeca.Find("c002(Clone)"));
+		}
 	}
 
 	[Fact]
