@@ -212,7 +212,7 @@ public class GUITelaDePontos : TelaDePontos
 
 				// An invisible RepeatButton over the list area catches touch drags. While it is
 				// held, the finger's vertical delta moves the scroll directly.
-				if(GUI.RepeatButton(new Rect(209f, 274f, 850f, 300f), "", GUIStyle.none))
+				if(GUI.RepeatButton(new Rect(209f, 424f, 606f, 510f), "", GUIStyle.none))
 				{
 					Touch touch;
 					// Only the first touch is read, and only while it is moving. A stationary

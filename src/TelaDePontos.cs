@@ -117,6 +117,7 @@ public class TelaDePontos : MonoBehaviour
 			if(temProgressoCamelo) telaAtiva = TelasFimDeJogo.CAMELO_BLINDADO;
 			else return;
 		}
+		else return;
 		
 		Utilidades.SomDeClique();
 		if(iTelas > 0) iTelas--;

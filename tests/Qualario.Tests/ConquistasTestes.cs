@@ -58,13 +58,19 @@ public class ConquistasTestes
 	[Fact]
 	public void PaginaDeConquistasDaPontuacaoMostraEPagaAsNovas()
 	{
-		// Any run reaches the totals CQ08 (10000 m) and CQ10 (250000 points) from here.
+		// Any run reaches the totals CQ08 (10000 m) and CQ10 (250000 points) from here; 300 coins and an
+		// emerald picked up (PlayerStatus' pickups) add CQ04, CQ05 and CQ06: five rows, more than the list shows.
 		using var jogo = Jogador("", 100, 9999, 249999);
 		string placar = jogo.Rodar("esperar 3", "clicar 360 800");
+		dynamic status = jogo.Chamar("PlayerStatus", "GetInstance");
+		for (int i = 0; i < 300; i++)
+			status.AddMoeda();
+		status.AddEsmeralda();
 		for (int i = 0; i < 60 && !placar.Contains("Button \">>\""); i++)   // until it crashes and the score shows
 			placar = jogo.Rodar("esperar 1", "tela");
 		Assert.Contains("Button \">>\"", placar);
 		string pagina = jogo.Rodar("clicar 362 1077", "esperar 0.1", "tela");
+		Assert.Contains("Label \"Pocket money\" [textoNormalEsquerda] at (209,362)", pagina);
 		Assert.Contains("Label \"Marathon\"", pagina);
 		Assert.Contains("Label \"Living legend\"", pagina);
 		Assert.DoesNotContain("Distance", pagina);
@@ -74,6 +80,11 @@ public class ConquistasTestes
 		Assert.Contains("CQ08", salvo.GetProperty("ca").GetString());
 		Assert.Contains("CQ10", salvo.GetProperty("ca").GetString());
 		Assert.Equal(100 + Valor(placar, "Coins") + recompensa, salvo.GetProperty("m").GetInt32());
+
+		// A drag on the list scrolls it to its end (600 of content in a 510 view): the rows go up by 90.
+		string rolada = jogo.Rodar("arrastar 360 700 20 10", "esperar 0.1", "tela");
+		Assert.Contains("ScrollView \"90\"", rolada);
+		Assert.Contains("Label \"Pocket money\" [textoNormalEsquerda] at (209,272)", rolada);
 
 		Assert.Contains("Distance", jogo.Rodar("clicar 122 1077", "esperar 0.1", "tela"));
 	}
