@@ -238,70 +238,72 @@ public class PlayerInfo{
 		if(playerInfoString != null && playerInfoString != string.Empty){
 			
 			ocupado = true;
+			try{
 			
-			string versaoSalvaString = null;
-			JSONObject jsonPacote = JSONObject.Parse(playerInfoString);
+				string versaoSalvaString = null;
+				JSONObject jsonPacote = JSONObject.Parse(playerInfoString);
 			
-			JSONObject jsonObjeto = jsonPacote.GetObject("pi");
-			versaoSalvaString = jsonObjeto.GetString("v");
+				JSONObject jsonObjeto = jsonPacote.GetObject("pi");
+				versaoSalvaString = jsonObjeto.GetString("v");
 			
-			JSONObject jsonObjetoPlayer = jsonPacote.GetObject("pp");
-			if(jsonObjetoPlayer != null){
-				jogoAvaliado = jsonObjetoPlayer.GetBoolean("av");
-				coberturaPadrao = jsonObjetoPlayer.GetString("cp");
-				roupaPadrao = jsonObjetoPlayer.GetString("rp");
-				visualAdquirido = jsonObjetoPlayer.GetString("va");
-				removeuAds = jsonObjetoPlayer.GetBoolean("ra");
-				// The ads flag is pushed to Anuncios as soon as it is read, so ads follow the
-				// saved state.
-				Anuncios.SetRemoveuAds(removeuAds);
-				pegouItemGratis = jsonObjetoPlayer.GetBoolean("ig");
-				oculosPadrao = jsonObjetoPlayer.GetString("vop");
+				JSONObject jsonObjetoPlayer = jsonPacote.GetObject("pp");
+				if(jsonObjetoPlayer != null){
+					jogoAvaliado = jsonObjetoPlayer.GetBoolean("av");
+					coberturaPadrao = jsonObjetoPlayer.GetString("cp");
+					roupaPadrao = jsonObjetoPlayer.GetString("rp");
+					visualAdquirido = jsonObjetoPlayer.GetString("va");
+					removeuAds = jsonObjetoPlayer.GetBoolean("ra");
+					// The ads flag is pushed to Anuncios as soon as it is read, so ads follow the
+					// saved state.
+					Anuncios.SetRemoveuAds(removeuAds);
+					pegouItemGratis = jsonObjetoPlayer.GetBoolean("ig");
+					oculosPadrao = jsonObjetoPlayer.GetString("vop");
+				}
+			
+				// Numbers come back as double and are truncated to int.
+				moedas = (int)jsonObjeto.GetNumber("m");
+				esmeraldas = (int)jsonObjeto.GetNumber("e");
+				latifasTotais = (int)jsonObjeto.GetNumber("lt");
+				esmeraldasTotais = (int)jsonObjeto.GetNumber("et");
+				moedasTotais = (int)jsonObjeto.GetNumber("mt");
+				pontosTotais = (int)jsonObjeto.GetNumber("pt");
+				distanciaTotal = (int)jsonObjeto.GetNumber("dt");
+				maxMoedas = (int)jsonObjeto.GetNumber("mm");
+				maxLatifas = (int)jsonObjeto.GetNumber("ml");
+				maxEsmeraldas = (int)jsonObjeto.GetNumber("me");
+				maxDistancia = (int)jsonObjeto.GetNumber("md");
+				maxPontos = (int)jsonObjeto.GetNumber("mp");
+				transportesAdquiridos = jsonObjeto.GetString("ta");
+				conquistas = jsonObjeto.GetString("ca");
+				dicasRecebidas = jsonObjeto.GetString("dr");
+			
+				JSONObject jsonObjeto2 = jsonPacote.GetObject("tp");
+				if(jsonObjeto2 != null)
+					transportePadrao = Transporte.GetTransportePorCodigo(jsonObjeto2.GetString("c"));
+			
+				JSONObject jsonObjeto3 = jsonPacote.GetObject("op");
+				if(jsonObjeto3 != null){
+				
+					Idioma idiomaSalvo = new Idioma();
+					// A saved name of "INGLES" is mapped to ENGLISH. Any other name goes to
+					// Enum.Parse, which throws if it is not a member of Idioma.
+					if(jsonObjeto3.GetString("i") == "INGLES")
+						idiomaSalvo = Idioma.ENGLISH;
+					else
+						idiomaSalvo = (Idioma)System.Enum.Parse(typeof(Idioma), jsonObjeto3.GetString("i"));
+				
+					opcoes = new Opcoes(jsonObjeto3.GetBoolean("v"),
+										jsonObjeto3.GetBoolean("a"),
+										idiomaSalvo,
+										jsonObjeto3.GetBoolean("d"),
+										jsonObjeto3.GetBoolean("m"),
+										jsonObjeto3.GetBoolean("g"));
+				
+					Opcoes.SetOpcoes(opcoes);
+				}
+			}finally{
+				ocupado = false;
 			}
-			
-			// Numbers come back as double and are truncated to int.
-			moedas = (int)jsonObjeto.GetNumber("m");
-			esmeraldas = (int)jsonObjeto.GetNumber("e");
-			latifasTotais = (int)jsonObjeto.GetNumber("lt");
-			esmeraldasTotais = (int)jsonObjeto.GetNumber("et");
-			moedasTotais = (int)jsonObjeto.GetNumber("mt");
-			pontosTotais = (int)jsonObjeto.GetNumber("pt");
-			distanciaTotal = (int)jsonObjeto.GetNumber("dt");
-			maxMoedas = (int)jsonObjeto.GetNumber("mm");
-			maxLatifas = (int)jsonObjeto.GetNumber("ml");
-			maxEsmeraldas = (int)jsonObjeto.GetNumber("me");
-			maxDistancia = (int)jsonObjeto.GetNumber("md");
-			maxPontos = (int)jsonObjeto.GetNumber("mp");
-			transportesAdquiridos = jsonObjeto.GetString("ta");
-			conquistas = jsonObjeto.GetString("ca");
-			dicasRecebidas = jsonObjeto.GetString("dr");
-			
-			JSONObject jsonObjeto2 = jsonPacote.GetObject("tp");
-			if(jsonObjeto2 != null)
-				transportePadrao = Transporte.GetTransportePorCodigo(jsonObjeto2.GetString("c"));
-			
-			JSONObject jsonObjeto3 = jsonPacote.GetObject("op");
-			if(jsonObjeto3 != null){
-				
-				Idioma idiomaSalvo = new Idioma();
-				// A saved name of "INGLES" is mapped to ENGLISH. Any other name goes to
-				// Enum.Parse, which throws if it is not a member of Idioma.
-				if(jsonObjeto3.GetString("i") == "INGLES")
-					idiomaSalvo = Idioma.ENGLISH;
-				else
-					idiomaSalvo = (Idioma)System.Enum.Parse(typeof(Idioma), jsonObjeto3.GetString("i"));
-				
-				opcoes = new Opcoes(jsonObjeto3.GetBoolean("v"),
-									jsonObjeto3.GetBoolean("a"),
-									idiomaSalvo,
-									jsonObjeto3.GetBoolean("d"),
-									jsonObjeto3.GetBoolean("m"),
-									jsonObjeto3.GetBoolean("g"));
-				
-				Opcoes.SetOpcoes(opcoes);
-			}
-			
-			ocupado = false;
 		}
 		
 		// Runs even when nothing was loaded, so a fresh player always gets the default transport.
@@ -349,116 +351,118 @@ public class PlayerInfo{
 	
 	public virtual void CarregarDadosExternos(string dadosString){
 		ocupado = true;
+		try{
 		
-		string versaoSalvaString = null;
-		JSONObject jsonPacote = JSONObject.Parse(dadosString);
+			string versaoSalvaString = null;
+			JSONObject jsonPacote = JSONObject.Parse(dadosString);
 		
-		JSONObject jsonObjeto = jsonPacote.GetObject("pi");
-		versaoSalvaString = jsonObjeto.GetString("v");
+			JSONObject jsonObjeto = jsonPacote.GetObject("pi");
+			versaoSalvaString = jsonObjeto.GetString("v");
 		
-		JSONObject jsonObjetoPlayer = jsonPacote.GetObject("pp");
-		if(jsonObjetoPlayer != null){
-			jogoAvaliado = jsonObjetoPlayer.GetBoolean("av");
+			JSONObject jsonObjetoPlayer = jsonPacote.GetObject("pp");
+			if(jsonObjetoPlayer != null){
+				jogoAvaliado = jsonObjetoPlayer.GetBoolean("av");
 			
-			string visualAqTemp = jsonObjetoPlayer.GetString("va");
-			// The owned-visuals string only grows by appending codes, so the longer string is
-			// taken to hold more items. With ">=" the cloud copy also wins when both are the same
-			// length.
-			if(visualAqTemp.Length >= visualAdquirido.Length)
-				visualAdquirido = visualAqTemp;
+				string visualAqTemp = jsonObjetoPlayer.GetString("va");
+				// The owned-visuals string only grows by appending codes, so the longer string is
+				// taken to hold more items. With ">=" the cloud copy also wins when both are the same
+				// length.
+				if(visualAqTemp.Length >= visualAdquirido.Length)
+					visualAdquirido = visualAqTemp;
 			
-			// Before the cloud's active cover replaces the local one, the local code is added to
-			// the owned list so it stays owned after the switch. The outfit block below follows
-			// the same order.
-			if(!visualAdquirido.Contains(coberturaPadrao))
-				AddVisualAdquirido(coberturaPadrao);
-			coberturaPadrao = jsonObjetoPlayer.GetString("cp");
+				// Before the cloud's active cover replaces the local one, the local code is added to
+				// the owned list so it stays owned after the switch. The outfit block below follows
+				// the same order.
+				if(!visualAdquirido.Contains(coberturaPadrao))
+					AddVisualAdquirido(coberturaPadrao);
+				coberturaPadrao = jsonObjetoPlayer.GetString("cp");
 			
-			if(!visualAdquirido.Contains(roupaPadrao))
-				AddVisualAdquirido(roupaPadrao);
-			roupaPadrao = jsonObjetoPlayer.GetString("rp");
+				if(!visualAdquirido.Contains(roupaPadrao))
+					AddVisualAdquirido(roupaPadrao);
+				roupaPadrao = jsonObjetoPlayer.GetString("rp");
 			
-			removeuAds = jsonObjetoPlayer.GetBoolean("ra");
-			Anuncios.SetRemoveuAds(removeuAds);
-			pegouItemGratis = jsonObjetoPlayer.GetBoolean("ig");
+				removeuAds = jsonObjetoPlayer.GetBoolean("ra");
+				Anuncios.SetRemoveuAds(removeuAds);
+				pegouItemGratis = jsonObjetoPlayer.GetBoolean("ig");
 			
-			// The cloud's glasses code is taken first and then made sure to be owned. This is the
-			// reverse of cover and outfit, so the local glasses code is never added here.
-			oculosPadrao = jsonObjetoPlayer.GetString("vop");
+				// The cloud's glasses code is taken first and then made sure to be owned. This is the
+				// reverse of cover and outfit, so the local glasses code is never added here.
+				oculosPadrao = jsonObjetoPlayer.GetString("vop");
 			
-			if(!visualAdquirido.Contains(oculosPadrao))
-				AddVisualAdquirido(oculosPadrao);
+				if(!visualAdquirido.Contains(oculosPadrao))
+					AddVisualAdquirido(oculosPadrao);
+			}
+		
+			// Every counter and record is merged by keeping the higher value, never by adding. For
+			// example, local coins 120 and cloud coins 90 stay at 120.
+			int moedasTemp = (int)jsonObjeto.GetNumber("m");
+			if(moedasTemp > moedas)
+				moedas = moedasTemp;
+		
+			int esmeraldasTemp = (int)jsonObjeto.GetNumber("e");
+			if(esmeraldasTemp > esmeraldas)
+				esmeraldas = esmeraldasTemp;
+		
+			int latifasTotaisTemp = (int)jsonObjeto.GetNumber("lt");
+			if(latifasTotaisTemp > latifasTotais)
+				latifasTotais = latifasTotaisTemp;
+		
+			int esmeraldasTotaisTemp = (int)jsonObjeto.GetNumber("et");
+			if(esmeraldasTotaisTemp > esmeraldasTotais)
+				esmeraldasTotais = esmeraldasTotaisTemp;
+		
+			int moedasTotaisTemp = (int)jsonObjeto.GetNumber("mt");
+			if(moedasTotaisTemp > moedasTotais)
+				moedasTotais = moedasTotaisTemp;
+		
+			int pontosTotaisTemp = (int)jsonObjeto.GetNumber("pt");
+			if(pontosTotaisTemp > pontosTotais)
+				pontosTotais = pontosTotaisTemp;
+		
+			int distanciaTotalTemp = (int)jsonObjeto.GetNumber("dt");
+			if(distanciaTotalTemp > distanciaTotal)
+				distanciaTotal = distanciaTotalTemp;
+		
+			int maxMoedasTemp = (int)jsonObjeto.GetNumber("mm");
+			if(maxMoedasTemp > maxMoedas)
+				maxMoedas = maxMoedasTemp;
+		
+			int maxLatifasTemp = (int)jsonObjeto.GetNumber("ml");
+			if(maxLatifasTemp > maxLatifas)
+				maxLatifas = maxLatifasTemp;
+		
+			int maxEsmeraldasTemp = (int)jsonObjeto.GetNumber("me");
+			if(maxEsmeraldasTemp > maxEsmeraldas)
+				maxEsmeraldas = maxEsmeraldasTemp;
+		
+			int maxDistanciaTemp = (int)jsonObjeto.GetNumber("md");
+			if(maxDistanciaTemp > maxDistancia)
+				maxDistancia = maxDistanciaTemp;
+		
+			int maxPontosTemp = (int)jsonObjeto.GetNumber("mp");
+			if(maxPontosTemp > maxPontos)
+				maxPontos = maxPontosTemp;
+		
+			// The owned transports, achievements and tips strings are append-only, so the longer
+			// string is kept. Here an equal length keeps the local copy.
+			string transportesAdquiridosTemp = jsonObjeto.GetString("ta");
+			if(transportesAdquiridosTemp.Length > transportesAdquiridos.Length)
+				transportesAdquiridos = transportesAdquiridosTemp;
+		
+			string conquistasTemp = jsonObjeto.GetString("ca");
+			if(conquistasTemp.Length > conquistas.Length)
+				conquistas = conquistasTemp;
+		
+			string dicasRecebidasTemp = jsonObjeto.GetString("dr");
+			if(dicasRecebidasTemp.Length > dicasRecebidas.Length)
+				dicasRecebidas = dicasRecebidasTemp;
+		
+			JSONObject jsonObjeto2 = jsonPacote.GetObject("tp");
+			if(jsonObjeto2 != null)
+				transportePadrao = Transporte.GetTransportePorCodigo(jsonObjeto2.GetString("c"));
+		}finally{
+			ocupado = false;
 		}
-		
-		// Every counter and record is merged by keeping the higher value, never by adding. For
-		// example, local coins 120 and cloud coins 90 stay at 120.
-		int moedasTemp = (int)jsonObjeto.GetNumber("m");
-		if(moedasTemp > moedas)
-			moedas = moedasTemp;
-		
-		int esmeraldasTemp = (int)jsonObjeto.GetNumber("e");
-		if(esmeraldasTemp > esmeraldas)
-			esmeraldas = esmeraldasTemp;
-		
-		int latifasTotaisTemp = (int)jsonObjeto.GetNumber("lt");
-		if(latifasTotaisTemp > latifasTotais)
-			latifasTotais = latifasTotaisTemp;
-		
-		int esmeraldasTotaisTemp = (int)jsonObjeto.GetNumber("et");
-		if(esmeraldasTotaisTemp > esmeraldasTotais)
-			esmeraldasTotais = esmeraldasTotaisTemp;
-		
-		int moedasTotaisTemp = (int)jsonObjeto.GetNumber("mt");
-		if(moedasTotaisTemp > moedasTotais)
-			moedasTotais = moedasTotaisTemp;
-		
-		int pontosTotaisTemp = (int)jsonObjeto.GetNumber("pt");
-		if(pontosTotaisTemp > pontosTotais)
-			pontosTotais = pontosTotaisTemp;
-		
-		int distanciaTotalTemp = (int)jsonObjeto.GetNumber("dt");
-		if(distanciaTotalTemp > distanciaTotal)
-			distanciaTotal = distanciaTotalTemp;
-		
-		int maxMoedasTemp = (int)jsonObjeto.GetNumber("mm");
-		if(maxMoedasTemp > maxMoedas)
-			maxMoedas = maxMoedasTemp;
-		
-		int maxLatifasTemp = (int)jsonObjeto.GetNumber("ml");
-		if(maxLatifasTemp > maxLatifas)
-			maxLatifas = maxLatifasTemp;
-		
-		int maxEsmeraldasTemp = (int)jsonObjeto.GetNumber("me");
-		if(maxEsmeraldasTemp > maxEsmeraldas)
-			maxEsmeraldas = maxEsmeraldasTemp;
-		
-		int maxDistanciaTemp = (int)jsonObjeto.GetNumber("md");
-		if(maxDistanciaTemp > maxDistancia)
-			maxDistancia = maxDistanciaTemp;
-		
-		int maxPontosTemp = (int)jsonObjeto.GetNumber("mp");
-		if(maxPontosTemp > maxPontos)
-			maxPontos = maxPontosTemp;
-		
-		// The owned transports, achievements and tips strings are append-only, so the longer
-		// string is kept. Here an equal length keeps the local copy.
-		string transportesAdquiridosTemp = jsonObjeto.GetString("ta");
-		if(transportesAdquiridosTemp.Length > transportesAdquiridos.Length)
-			transportesAdquiridos = transportesAdquiridosTemp;
-		
-		string conquistasTemp = jsonObjeto.GetString("ca");
-		if(conquistasTemp.Length > conquistas.Length)
-			conquistas = conquistasTemp;
-		
-		string dicasRecebidasTemp = jsonObjeto.GetString("dr");
-		if(dicasRecebidasTemp.Length > dicasRecebidas.Length)
-			dicasRecebidas = dicasRecebidasTemp;
-		
-		JSONObject jsonObjeto2 = jsonPacote.GetObject("tp");
-		if(jsonObjeto2 != null)
-			transportePadrao = Transporte.GetTransportePorCodigo(jsonObjeto2.GetString("c"));
-		
-		ocupado = false;
 		
 		// This requires SetPlayerStatus to have been called already. It refreshes the status and
 		// the visual from the merged values.
