@@ -662,9 +662,10 @@ public class GameManager : MonoBehaviour
 				if (!(obstaculo == null))
 				{
 					// Draws again until it finds an inactive obstacle. If every pooled obstacle is
-					// active this loop never ends.
+					// active it waits a frame between draws until one comes back to the pool.
 					while (obstaculo.activeInHierarchy)
 					{
+						yield return null;
 						obstaculo = obstaculosBaixos[UnityEngine.Random.Range(0, obstaculosBaixos.Length)];
 					}
 					obstaculo.transform.position = slotObstaculos[n].position;
