@@ -309,7 +309,7 @@ static class Cenas
 			FalasQualario falas = jogador.AddComponent<FalasQualario>();
 			falas.pisouNoObstaculo = Sons(); falas.fimDeJogo = Sons(); falas.morrendo = Sons(); falas.bater = Sons();
 			falas.pegarEsmeraldas = Sons(); falas.pular = Sons(); falas.pegandoMoedas = Sons(); falas.reviver = Sons();
-			falas.colisaoHorizontal = Sons(); falas.inicioPartida = Sons(); falas.chegouDeserto = Sons(); falas.chegouCaverna = Sons();
+			falas.colisaoHorizontal = Sons(); falas.inicioPartida = Sons(); falas.chegouDeserto = Sons(); falas.chegouCaverna = Sons(); falas.rimas = Sons();
 			PlayerStatus status = jogador.AddComponent<PlayerStatus>();
 			PlayerHUD hud = jogador.AddComponent<PlayerHUD>();
 			hud.enabled = false;

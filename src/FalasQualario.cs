@@ -16,6 +16,7 @@ public class FalasQualario : MonoBehaviour {
     public AudioClip[] inicioPartida;
 	public AudioClip[] chegouDeserto;
 	public AudioClip[] chegouCaverna;
+	public AudioClip[] rimas;
 	private bool naoInterromper;
 	
 	/// <summary>
@@ -128,6 +129,9 @@ public class FalasQualario : MonoBehaviour {
 			break;
 			case TipoDeFalaQualario.ESMERALDAS:
 				fala = SorteiaFala(pegarEsmeraldas);
+			break;
+			case TipoDeFalaQualario.RIMAR:
+				fala = SorteiaFala(rimas);
 			break;
 			case TipoDeFalaQualario.RIMAR_CHEGANDO_DESERTO:
 				fala = SorteiaFala(chegouDeserto);
