@@ -94,6 +94,8 @@ public class Anuncios : MonoBehaviour
         if (anunciosHelper.aguardandoResp) return;
 
             // Instantiate InterstitialAd object & register events
+            if (anunciosHelper.interstitial != null)
+            anunciosHelper.interstitial.Destroy();
             anunciosHelper.interstitial = new InterstitialAd(adUnitId);
             anunciosHelper.interstitial.OnAdLoaded += anunciosHelper.HandleOnAdLoaded;
             anunciosHelper.interstitial.OnAdFailedToLoad += anunciosHelper.HandleOnAdFailedToLoad;

@@ -59,7 +59,7 @@ public class AtrairMoedas : MonoBehaviour {
 	public virtual void OnTriggerEnter( Collider c ){
 		if( atrair &&  c.GetComponent<Collider>().gameObject.tag == "Moeda" ) {
 			StartCoroutine( Atrair(c.gameObject) );
-			if(objetosAtraidos.Length > 35 ){
+			if(indiceObjetos > 35 ){
 				if(tocarSom){
 					StartCoroutine( TocarSom() );	
 				}

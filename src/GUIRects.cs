@@ -78,6 +78,7 @@ public class GUIRects{
 	/// change; any saved zoom is reapplied by the new instance.
 	/// </summary>
 	public static void NewInstance(){
+		screenRatio = 0;
 		screenRatio = GetRatio();
 		instance = new GUIRectsTall();
 	}

@@ -122,8 +122,7 @@ public class KibeTunadoController : PlayerController
     	// the vehicle.
     	explosao.transform.parent = null;
     	
-    	// The clip is played at the world origin, not at the vehicle's position.
-    	AudioSource.PlayClipAtPoint(explosao.GetComponent<AudioSource>().clip, Vector3.zero, 0.75f);    	
+    	AudioSource.PlayClipAtPoint(explosao.GetComponent<AudioSource>().clip, explosao.transform.position, 0.75f);    	
     	explosao.GetComponent<ParticleEmitter>().Emit();
     }
 
