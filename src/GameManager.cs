@@ -1,10 +1,7 @@
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
 
 [Serializable]
@@ -587,23 +584,13 @@ public class GameManager : MonoBehaviour
 			// indiceMapas is at least 1 here.
 			if (!pedacoAnterior.name.Contains(pedacosDeMapa[indiceMapas].name))
 			{
-				object maisAntigo = blocosInstanciados.Shift();
-				if (!(maisAntigo is GameObject))
-				{
-					maisAntigo = RuntimeServices.Coerce(maisAntigo, typeof(GameObject));
-				}
-				pedacoAnterior = (GameObject)maisAntigo;
+				pedacoAnterior = (GameObject)blocosInstanciados.Shift();
 				UnityEngine.Object.Destroy(pedacoAnterior.gameObject);
 				pedacoAnterior = UnityEngine.Object.Instantiate(conexoesDeMapa[indiceMapas - 1], posicaoProximoPedaco, Quaternion.identity);
 			}
 			else
 			{
-				object maisAntigo = blocosInstanciados.Shift();
-				if (!(maisAntigo is GameObject))
-				{
-					maisAntigo = RuntimeServices.Coerce(maisAntigo, typeof(GameObject));
-				}
-				pedacoAnterior = (GameObject)maisAntigo;
+				pedacoAnterior = (GameObject)blocosInstanciados.Shift();
 				// Recycles the oldest block as it is unless it belongs to another scenery or is a
 				// "_conexao" piece. Only then is a fresh piece created and the obstacle pool
 				// rebuilt for the current scenery.
@@ -754,12 +741,7 @@ public class GameManager : MonoBehaviour
 		if (moedasColocadas.length > 0)
 		{
 			// Only one coin per GerarMoedas call may be turned into an item.
-			object sorteada = moedasColocadas[UnityEngine.Random.Range(0, moedasColocadas.length)];
-			if (!(sorteada is GameObject))
-			{
-				sorteada = RuntimeServices.Coerce(sorteada, typeof(GameObject));
-			}
-			GerarItens((GameObject)sorteada);
+			GerarItens((GameObject)moedasColocadas[UnityEngine.Random.Range(0, moedasColocadas.length)]);
 		}
 	}
 

@@ -101,7 +101,7 @@ public class KibeTunadoController : PlayerController
         if(PodePular(transform.position)){
         	// Jumping is only allowed when the vertical speed truncates to 0, which blocks a
         	// second jump while rising or falling.
-        	if(UnityScript.Lang.UnityBuiltins.parseInt(rbody.velocity.y) == 0){
+        	if((int)rbody.velocity.y == 0){
         		pular = true;
         		StartCoroutine(LiberarFogo());
         	}

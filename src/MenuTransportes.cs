@@ -44,7 +44,7 @@ public class MenuTransportes : SubMenuPrincipal {
 		
 		// The vehicles are loaded and instantiated only the first time the menu is enabled. Later
 		// enables reuse the same instances.
-		if(Boo.Lang.Runtime.RuntimeServices.op_Equality(transportes, null)){
+		if(transportes == null){
 			transportes = GetTransportes();
 			
 			// The vehicles are placed 20 units apart starting at x = -10, so they sit at -10, 10,
@@ -101,7 +101,7 @@ public class MenuTransportes : SubMenuPrincipal {
 		
 		// Falls back to the first (cheapest) vehicle when nothing is equipped or the equipped code
 		// is not found. This throws if the list is empty.
-		if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(transporteVisualizado, null)) {
+		if (transporteVisualizado == null) {
 			indiceTransporte = 0;
 			transporteVisualizado = transportes[indiceTransporte];
 		}
@@ -223,7 +223,7 @@ public class MenuTransportes : SubMenuPrincipal {
 					t.codigo = reader.GetAttribute("codigo");
 					t.preco = UnityScript.Lang.UnityBuiltins.parseInt(reader.GetAttribute("preco"));
 					t.customizavel = bool.Parse(reader.GetAttribute("customizavel"));
-					t.prefab = Boo.Lang.Runtime.RuntimeServices.op_Addition("Transportes/" , reader.GetAttribute("prefab"));
+					t.prefab = "Transportes/" + reader.GetAttribute("prefab");
 						
 					t.SetClasseControlador(reader.GetAttribute("controlador"));
 					t.yLoja = UnityScript.Lang.UnityBuiltins.parseInt(reader.GetAttribute("yloja"));

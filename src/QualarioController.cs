@@ -67,7 +67,7 @@ public class QualarioController : PlayerController
         //soh pode pular quando estiver no chao
         if(PodePular(transform.position))
         //verifica se não está caindo, caso esteja significa que não está pisando em nada (velocidade = -2), no chao é = 0
-        if(UnityScript.Lang.UnityBuiltins.parseInt(rbody.velocity.y) == 0){
+        if((int)rbody.velocity.y == 0){
             pular = true;
             AnimacaoPulo();
             falasQualario.Falar(TipoDeFalaQualario.PULAR);

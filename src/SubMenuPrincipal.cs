@@ -22,7 +22,7 @@ public class SubMenuPrincipal : MonoBehaviour {
 	//chamado tambem quando reativa alguma tela, ai o player info pode ser null (por n ter funcao estatica)
 	public virtual void OnEnable(){
 		// Fills in references again, because OnEnable can run on re-enable with playerInfo unset.
-		if(Boo.Lang.Runtime.RuntimeServices.EqualityOperator(playerInfo, null) ){
+		if(playerInfo == null){
 			playerInfo = PlayerInfo.GetPlayerInfo();
 		}
 		if(playerStatus == null){

@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System.Xml;
 using UnityScript.Lang;
@@ -80,7 +78,7 @@ public class Transporte
         }
         else
         {
-            Builtins.print("lista de transportes nao disponivel");
+            Debug.Log("lista de transportes nao disponivel");
         }
 
         return a;

@@ -1,44 +1,8 @@
-// Stand-in for the runtime libraries Unity ships for UnityScript/Boo code (Boo.Lang, UnityScript.Lang).
+// Stand-in for the runtime library Unity ships for UnityScript code (UnityScript.Lang).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-
-namespace Boo.Lang
-{
-    public static class Builtins
-    {
-        public static void print(object o) => UnityEngine.Debug.Log(o);
-    }
-}
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices
-    {
-        // Converts a dynamically typed value to `type` (only identity/implicit casts are needed here).
-        public static object Coerce(object value, Type type)
-        {
-            if (value == null || type.IsInstanceOfType(value)) return value;
-            if (value is IConvertible && typeof(IConvertible).IsAssignableFrom(type))
-                return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
-            throw new InvalidCastException($"Cannot coerce {value.GetType()} to {type}");
-        }
-
-        // Equality as UnityScript does it: Unity objects compare through UnityEngine.Object's ==
-        // (a destroyed object equals null).
-        public static bool EqualityOperator(object a, object b)
-        {
-            if ((a == null || a is UnityEngine.Object) && (b == null || b is UnityEngine.Object))
-                return (UnityEngine.Object)a == (UnityEngine.Object)b;
-            return a == null ? b == null : a.Equals(b);
-        }
-
-        public static bool op_Equality(object a, object b) => EqualityOperator(a, b);
-
-        public static string op_Addition(string a, string b) => a + b;
-    }
-}
 
 namespace UnityScript.Lang
 {
@@ -78,8 +42,6 @@ namespace UnityScript.Lang
 
     public static class UnityBuiltins
     {
-        public static int parseInt(float v) => (int)v;
-
         // Parses the leading integer of the text ("12abc" -> 12); no digits -> 0.
         public static int parseInt(string s)
         {
