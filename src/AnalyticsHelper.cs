@@ -31,7 +31,7 @@ public class AnalyticsHelper : MonoBehaviour
         
         // Reads instance without a null check, so calling Setup before any Awake has run throws; a
         // missing analytics reference leaves setupOk false so a later call can retry.
-        if ((bool)instance.analytics)
+        if (instance.analytics)
         {
             googleAnalytics = instance.analytics;
             setupOk = true;

@@ -31,7 +31,7 @@ public class Anuncios : MonoBehaviour
 
     public static void  SetGameObjectResp( GameObject go )
     {
-        if ((bool)anunciosHelper)
+        if (anunciosHelper)
         {
             anunciosHelper.respGO = go;
         }
@@ -39,13 +39,13 @@ public class Anuncios : MonoBehaviour
 
     public static void  SetRemoveuAds( bool vl )
     {
-        if ((bool)anunciosHelper)
+        if (anunciosHelper)
         {
             anunciosHelper.removeuAds = vl;
         }
     }
 
-    public static System.Boolean  RemoveuAds()
+    public static bool RemoveuAds()
     {
         // Unity's overloaded bool conversion treats a destroyed helper as absent, so this returns
         // false instead of throwing.
@@ -59,9 +59,9 @@ public class Anuncios : MonoBehaviour
         return anunciosHelper.interstitial != null && anunciosHelper.interstitial.IsLoaded();
     }
 
-    public static System.Boolean  TemHelper()
+    public static bool TemHelper()
     {
-        return anunciosHelper ? true : false;
+        return anunciosHelper;
     }
 
     public virtual void  Awake()
@@ -132,7 +132,7 @@ public class Anuncios : MonoBehaviour
 
             anunciosHelper.interstitial.Destroy();
 
-        if ((bool)respGO)
+        if (respGO)
         {
             respGO.SendMessage("FechouInterstitial", "ok");
         }

@@ -31,7 +31,7 @@ public class CameloController : PlayerController
         transform.position = new Vector3(transform.position.x, transform.position.y + 1.45f, transform.position.z);
         // The player root is first raised by 1.45, then the mesh is set to local y -2.5. This puts
         // the camel's feet below the rider while the capsule set above covers both.
-        meshTransporte = (GameObject)UnityEngine.Object.Instantiate(camelo, transform.position, Quaternion.identity);
+        meshTransporte = UnityEngine.Object.Instantiate(camelo, transform.position, Quaternion.identity);
         meshTransporte.transform.parent = transform;
         
         meshTransporte.transform.localPosition = new Vector3(meshTransporte.transform.localPosition.x, -2.5f, meshTransporte.transform.localPosition.z);	

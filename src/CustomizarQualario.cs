@@ -49,7 +49,7 @@ public class CustomizarQualario : SubMenuPrincipal
                 {
                     // Each prefab slot is overwritten with its instance, so after setup these
                     // arrays no longer reference the prefabs.
-                    coberturas[i] = (VisualDoQualario)Instantiate(coberturas[i], cabecaDoQualario.position, cabecaDoQualario.rotation);
+                    coberturas[i] = Instantiate(coberturas[i], cabecaDoQualario.position, cabecaDoQualario.rotation);
                     coberturas[i].transform.parent = grupoDasCoberturas.transform;
                     // Position and rotation are applied as local values after parenting, so each
                     // item's offset is relative to the head group rather than to the world.
@@ -69,7 +69,7 @@ public class CustomizarQualario : SubMenuPrincipal
                 i = 0;
                 for (; i < roupas.Length; i++)
                 {
-                    roupas[i] = (VisualDoQualario)Instantiate(roupas[i], Vector3.zero, Quaternion.identity);
+                    roupas[i] = Instantiate(roupas[i], Vector3.zero, Quaternion.identity);
                     roupas[i].transform.parent = grupoDasRoupas.transform;
                     roupas[i].gameObject.SetActive(false);
                 }
@@ -85,7 +85,7 @@ public class CustomizarQualario : SubMenuPrincipal
                 i = 0;
                 for (; i < oculos.Length; i++)
                 {
-                    oculos[i] = (VisualDoQualario)Instantiate(oculos[i], cabecaDoQualario.position, cabecaDoQualario.rotation);
+                    oculos[i] = Instantiate(oculos[i], cabecaDoQualario.position, cabecaDoQualario.rotation);
                     oculos[i].transform.parent = grupoDosOculos.transform;
                     oculos[i].transform.localPosition = oculos[i].posicao;
                     var quat2 = oculos[i].transform.localRotation;

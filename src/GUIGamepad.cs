@@ -13,7 +13,7 @@ public class GUIGamepad : MonoBehaviour
     private static int indiceArrayBotoes;
 
     [NonSerialized]
-    private static System.String btAtivo;
+    private static string btAtivo;
 
     [NonSerialized]
     private static string[] arrayBotoesDisponiveis;

@@ -46,7 +46,7 @@ public class GUIMenuVisual : CustomizarQualario
         textos = Textos.GetInstance();
         // The component is created per instance, so OnDestroy removes it and OnEnable/Sair switch
         // it on and off rather than adding it again.
-        textosAcessorios = (TextosAcessorios)base.gameObject.AddComponent(typeof(TextosAcessorios));
+        textosAcessorios = (TextosAcessorios)gameObject.AddComponent(typeof(TextosAcessorios));
     }
 
     public override void OnEnable()
@@ -55,7 +55,7 @@ public class GUIMenuVisual : CustomizarQualario
         AnalyticsHelper.SendScreenView(analyticsTag);
         // OnEnable can run before Start has created textosAcessorios, so the null check covers the
         // first enable.
-        if ((bool)textosAcessorios)
+        if (textosAcessorios)
         {
             textosAcessorios.enabled = true;
         }
@@ -70,19 +70,19 @@ public class GUIMenuVisual : CustomizarQualario
     {
         saindo = false;
         animacoesQualario.CrossFade("visual");
-        posInicialDaCamera = base.transform.position;
-        anguloInicialDaCamera = base.transform.rotation;
+        posInicialDaCamera = transform.position;
+        anguloInicialDaCamera = transform.rotation;
         StartCoroutine(AnimarCamera(new Vector3(-0.68f, 1.09f, -1.82f), new Vector3(0f, 20f, 0f), 1f));
         while (animandoCamera)
         {
             yield return null;
         }
         PlayerVisual.GetInstance().Desativar();
-        if ((bool)grupoDasCoberturas)
+        if (grupoDasCoberturas)
         {
             grupoDasCoberturas.SetActive(true);
         }
-        if ((bool)grupoDosOculos)
+        if (grupoDosOculos)
         {
             grupoDosOculos.SetActive(true);
         }
@@ -91,16 +91,16 @@ public class GUIMenuVisual : CustomizarQualario
     public virtual System.Collections.IEnumerator AnimarCamera(Vector3 _posFinal, Vector3 _rotFinal, float vl)
     {
         animandoCamera = true;
-        Vector3 posInicial = base.transform.position;
+        Vector3 posInicial = transform.position;
         Vector3 posFinal = _posFinal;
-        Quaternion rotInicial = base.transform.rotation;
+        Quaternion rotInicial = transform.rotation;
         Quaternion rotFinal = default(Quaternion);
         rotFinal.eulerAngles = _rotFinal;
         float startTime = Time.time;
         float speed = 4f;
         // A zero or negative vl keeps the base speed of 4 units per second. vl = 2 gives 8 units
         // per second.
-        if (!((double)vl <= 0.0))
+        if (vl > 0)
         {
             speed *= vl;
         }
@@ -111,14 +111,14 @@ public class GUIMenuVisual : CustomizarQualario
         // The move takes journeyLength / speed seconds. At a distance of 2 and speed 4 that is
         // half a second. Rotation shares the same fraction, so both finish together.
         float fracJourney = distCovered / journeyLength;
-        while ((double)fracJourney < 1.0)
+        while (fracJourney < 1)
         {
             distCovered = (Time.time - startTime) * speed;
             fracJourney = distCovered / journeyLength;
             // In the last frame fracJourney can go past 1, but Lerp and Slerp clamp it, so the
             // camera lands exactly on the target.
-            base.transform.position = Vector3.Lerp(posInicial, posFinal, fracJourney);
-            base.transform.rotation = Quaternion.Slerp(rotInicial, rotFinal, fracJourney);
+            transform.position = Vector3.Lerp(posInicial, posFinal, fracJourney);
+            transform.rotation = Quaternion.Slerp(rotInicial, rotFinal, fracJourney);
             yield return null;
         }
         animandoCamera = false;
@@ -133,7 +133,7 @@ public class GUIMenuVisual : CustomizarQualario
             return;
         }
         GUI.matrix = guiRects.matrix;
-        if ((bool)guiSkin)
+        if (guiSkin)
         {
             GUI.skin = guiSkin;
         }
@@ -153,7 +153,7 @@ public class GUIMenuVisual : CustomizarQualario
             {
                 // The flag is cleared straight away so the dialog closes while the sharing
                 // coroutine carries on.
-                StartCoroutine(base.TweetarVisual(parteVisualizada));
+                StartCoroutine(TweetarVisual(parteVisualizada));
                 pegandoItemGratis = false;
             }
             if (GUI.Button(new Rect(488f, 290f, 150f, 100f), textos.GetTexto(TextosEnum.NAO), "botao"))
@@ -232,7 +232,7 @@ public class GUIMenuVisual : CustomizarQualario
             }
             GUI.Label(new Rect(4f, 126f, 372f, 4f), string.Empty, "4x4branco");
             GUI.Label(new Rect(4f, 268f, 372f, 4f), string.Empty, "4x4branco");
-            if ((bool)parteVisualizada)
+            if (parteVisualizada)
             {
                 GUI.Label(new Rect(15f, 14f, 350f, 112f), textosAcessorios.GetNome(parteVisualizada.codigo), "textoMedioGrandeCentro");
                 // On this platform, a player without premium access sees only the price or a
@@ -296,7 +296,7 @@ public class GUIMenuVisual : CustomizarQualario
                         string style = "botaoDeMoeda";
                         if (parteVisualizada.preco > 0)
                         {
-                            text = parteVisualizada.preco.ToString(string.Empty);
+                            text = parteVisualizada.preco.ToString();
                         }
                         else
                         {
@@ -310,7 +310,7 @@ public class GUIMenuVisual : CustomizarQualario
                     }
                     else
                     {
-                        GUI.Label(new Rect(70f, 150f, 240f, 100f), parteVisualizada.preco.ToString(string.Empty), "botaoDeMoedaInativo");
+                        GUI.Label(new Rect(70f, 150f, 240f, 100f), parteVisualizada.preco.ToString(), "botaoDeMoedaInativo");
                         if (GUI.Button(new Rect(70f, 410f, 240f, 100f), textos.GetTexto(TextosEnum.ADQUIRIR_MOEDAS), "botao"))
                         {
                             menuPrincipal.AbrirLoja();
@@ -361,18 +361,18 @@ public class GUIMenuVisual : CustomizarQualario
     public virtual System.Collections.IEnumerator Sair()
     {
         saindo = true;
-        if ((bool)textosAcessorios)
+        if (textosAcessorios)
         {
             textosAcessorios.enabled = false;
         }
         // The player's saved visual is restored before the character is shown again, so any part
         // that was previewed but not bought is removed.
         PlayerVisual.GetInstance().CarregarVisual();
-        if ((bool)grupoDasCoberturas)
+        if (grupoDasCoberturas)
         {
             grupoDasCoberturas.SetActive(false);
         }
-        if ((bool)grupoDosOculos)
+        if (grupoDosOculos)
         {
             grupoDosOculos.SetActive(false);
         }
@@ -390,7 +390,7 @@ public class GUIMenuVisual : CustomizarQualario
 
     public virtual void OnDestroy()
     {
-        if ((bool)textosAcessorios)
+        if (textosAcessorios)
         {
             UnityEngine.Object.Destroy(textosAcessorios);
         }

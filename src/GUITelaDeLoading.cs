@@ -24,7 +24,7 @@ public class GUITelaDeLoading : MonoBehaviour
     public virtual void Awake()
     {
         textos = Textos.GetInstance();
-        Anuncios.SetGameObjectResp(base.gameObject);
+        Anuncios.SetGameObjectResp(gameObject);
     }
 
     public virtual IEnumerator Start()
@@ -34,7 +34,7 @@ public class GUITelaDeLoading : MonoBehaviour
         // When a banner is shown, the scene loads only after the ad reports that it was closed
         // through FechouInterstitial. Without a banner, the scene loads about 1.5 seconds after
         // the screen starts.
-        if ((bool)Anuncios.TemHelper() && Anuncios.TemBannerDisponivel())
+        if (Anuncios.TemHelper() && Anuncios.TemBannerDisponivel())
         {
             Anuncios.MostrarBanner();
         }

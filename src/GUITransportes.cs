@@ -124,14 +124,14 @@ public class GUITransportes : MenuTransportes
 						// shortcut appears 250 units to the right, 50 units narrower.
 						if(playerInfo.GetPlayerStatus().GetMoedas() >= transporteVisualizado.preco)
 						{
-							if(GUI.Button(btComprarRect, transporteVisualizado.preco.ToString(""), "botaoDeMoeda"))
+							if(GUI.Button(btComprarRect, transporteVisualizado.preco.ToString(), "botaoDeMoeda"))
 							{
 								ComprarTransporte(transporteVisualizado);
 							}
 						}
 						else
 						{
-							GUI.Label(btComprarRect, transporteVisualizado.preco.ToString(""), "botaoDeMoedaInativo"); //caixa de preco
+							GUI.Label(btComprarRect, transporteVisualizado.preco.ToString(), "botaoDeMoedaInativo"); //caixa de preco
 							var btComprarMoedasRect = btComprarRect;
 							btComprarMoedasRect.x += 250;
 							btComprarMoedasRect.width -= 50;

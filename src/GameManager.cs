@@ -161,12 +161,12 @@ public class GameManager : MonoBehaviour
 		playerStatus.SetGameManager(this);
 		// Narrower screens pull the camera back and up. A ratio of 1.4 or less gets z -3 and y
 		// +0.5; up to 1.55 gets a smaller shift; wider screens keep the offset as set.
-		if (!(GUIRects.GetRatio() > 1.4f))
+		if (GUIRects.GetRatio() <= 1.4f)
 		{
 			cameraOffset.z -= 3f;
 			cameraOffset.y += 0.5f;
 		}
-		else if (!(GUIRects.GetRatio() > 1.55f))
+		else if (GUIRects.GetRatio() <= 1.55f)
 		{
 			cameraOffset.z -= 2f;
 			cameraOffset.y += 0.25f;
@@ -178,7 +178,7 @@ public class GameManager : MonoBehaviour
 		// * 5 = 225 coins. ColocarMoeda reuses them in a ring, so a coin still on screen gets
 		// moved once more than this many have been placed.
 		maxNumeroDeMoedas = maxMoedas * maxTrilhasDeMoedas * 5;
-		if ((bool)fanaticos)
+		if (fanaticos)
 		{
 			somFanaticos = (Fanaticos)fanaticos.GetComponent(typeof(Fanaticos));
 		}
@@ -213,7 +213,7 @@ public class GameManager : MonoBehaviour
 		blocosInstanciados = new Array();
 		GerarMapa();
 		RewardedAdsManager.ZerarVideosAssistidosNaPartida();
-		if ((bool)somFanaticos)
+		if (somFanaticos)
 		{
 			somFanaticos.TocarSomInicio();
 		}
@@ -238,7 +238,7 @@ public class GameManager : MonoBehaviour
 		float fov = cameraMenu.fieldOfView;
 		// Camera blends run over about 0.5 seconds, since t grows by 2 * deltaTime each frame. t
 		// can pass 1 on the last step, and Lerp clamps it.
-		while (!(t >= 1f))
+		while (t < 1f)
 		{
 			t += 2f * Time.deltaTime;
 			float y = Mathf.Lerp(rotacaoInicialCamMenu, -68.5f, t);
@@ -266,7 +266,7 @@ public class GameManager : MonoBehaviour
 		Quaternion rotIniCamMenu = cameraMenu.transform.rotation;
 		float yIniJogador = jogador.transform.rotation.eulerAngles.y;
 		fov = cameraMenu.fieldOfView;
-		while (!(t >= 1f))
+		while (t < 1f)
 		{
 			t += 2f * Time.deltaTime;
 			cameraMenu.transform.position = Vector3.Lerp(posIniCamMenu, cameraPartida.transform.position, t);
@@ -309,12 +309,12 @@ public class GameManager : MonoBehaviour
 		musica.Play();
 		StartCoroutine(AumentarVelocidade());
 		finalizouInicioPartida = true;
-		if ((bool)tutorial && playerStatus.GetMelhores("d") < 250)
+		if (tutorial && playerStatus.GetMelhores("d") < 250)
 		{
 			StartCoroutine(tutorial.Iniciar());
 		}
 		yield return new WaitForSeconds(5f);
-		if ((bool)cenarioMenu)
+		if (cenarioMenu)
 		{
 			UnityEngine.Object.Destroy(cenarioMenu);
 		}
@@ -342,7 +342,7 @@ public class GameManager : MonoBehaviour
 			posicaoDestruidor.x = xDestruidor;
 			destruidor.position = posicaoDestruidor;
 		}
-		if ((bool)cameraPartida)
+		if (cameraPartida)
 		{
 			float xCamera = jogador.transform.position.x - offSetNovaCamera;
 			Vector3 posicaoCamera = cameraPartida.gameObject.transform.position;
@@ -353,13 +353,13 @@ public class GameManager : MonoBehaviour
 		{
 			// Keeps a living player inside the vertical range: below 0 snaps to 1.5, above 11.5
 			// snaps to 9.
-			if (!(playerStatus.gameObject.transform.position.y >= 0f))
+			if (playerStatus.gameObject.transform.position.y < 0f)
 			{
 				Vector3 posicaoJogador = playerStatus.gameObject.transform.position;
 				posicaoJogador.y = 1.5f;
 				playerStatus.gameObject.transform.position = posicaoJogador;
 			}
-			else if (!(playerStatus.gameObject.transform.position.y <= 11.5f))
+			else if (playerStatus.gameObject.transform.position.y > 11.5f)
 			{
 				Vector3 posicaoJogador = playerStatus.gameObject.transform.position;
 				posicaoJogador.y = 9f;
@@ -377,7 +377,7 @@ public class GameManager : MonoBehaviour
 		{
 			// Checked from the farthest threshold down, so once past distanciaCaverna the cave map
 			// wins over the desert one.
-			if (!(playerStatus.GetDistanciaPercorrida() <= distanciaCaverna))
+			if (playerStatus.GetDistanciaPercorrida() > distanciaCaverna)
 			{
 				indiceMapas = 2;
 				if (!caverna)
@@ -385,7 +385,7 @@ public class GameManager : MonoBehaviour
 					ConfigurarCaverna();
 				}
 			}
-			else if (!(playerStatus.GetDistanciaPercorrida() <= distanciaDeserto))
+			else if (playerStatus.GetDistanciaPercorrida() > distanciaDeserto)
 			{
 				indiceMapas = 1;
 			}
@@ -393,7 +393,7 @@ public class GameManager : MonoBehaviour
 			{
 				// After a catch-up the crowd drifts back at 7 units per second. When it reaches 7
 				// it is hidden again.
-				if (!(offsetFanaticos >= 7f) && !avancandoFanaticos)
+				if (offsetFanaticos < 7f && !avancandoFanaticos)
 				{
 					offsetFanaticos += 7f * Time.deltaTime;
 				}
@@ -460,7 +460,7 @@ public class GameManager : MonoBehaviour
 		float t = 0f;
 		float xFanaticos = fanaticos.transform.position.x;
 		yield return null;
-		while (!(t >= 1f))
+		while (t < 1f)
 		{
 			// The crowd reaches the player over about one second.
 			t += Time.deltaTime;
@@ -470,7 +470,7 @@ public class GameManager : MonoBehaviour
 			fanaticos.transform.position = posicaoFanaticos;
 			yield return null;
 		}
-		if ((bool)somFanaticos)
+		if (somFanaticos)
 		{
 			somFanaticos.TocarSomFim();
 		}
@@ -488,7 +488,7 @@ public class GameManager : MonoBehaviour
 			{
 				// Raises the speed by incrementaVelocidade every intervaloEntreAumentoDeVelocidade
 				// seconds of unpaused time. The defaults give +0.5 every 35 seconds.
-				if (!(contador < intervaloEntreAumentoDeVelocidade))
+				if (contador >= intervaloEntreAumentoDeVelocidade)
 				{
 					velocidadeJogador += incrementaVelocidade;
 					contador = 0f;
@@ -509,19 +509,19 @@ public class GameManager : MonoBehaviour
 		{
 			// Only obstacles more than 1 unit ahead of the player count. The lower-or-ahead
 			// variant reaches 3 units behind.
-			if (!(array2[i].transform.position.x <= playerStatus.gameObject.transform.position.x + 1f))
+			if (array2[i].transform.position.x > playerStatus.gameObject.transform.position.x + 1f)
 			{
 				if (maisProximo == null)
 				{
 					maisProximo = array2[i];
 				}
-				else if (!(Vector3.Distance(array2[i].transform.position, playerStatus.gameObject.transform.position) >= Vector3.Distance(maisProximo.transform.position, playerStatus.gameObject.transform.position)))
+				else if (Vector3.Distance(array2[i].transform.position, playerStatus.gameObject.transform.position) < Vector3.Distance(maisProximo.transform.position, playerStatus.gameObject.transform.position))
 				{
 					maisProximo = array2[i];
 				}
 			}
 		}
-		if ((bool)maisProximo)
+		if (maisProximo)
 		{
 			maisProximo.SetActive(false);
 		}
@@ -535,19 +535,19 @@ public class GameManager : MonoBehaviour
 		int i = 0;
 		for (int length = array2.Length; i < length; i++)
 		{
-			if (!(array2[i].transform.position.x <= playerStatus.gameObject.transform.position.x - 3f))
+			if (array2[i].transform.position.x > playerStatus.gameObject.transform.position.x - 3f)
 			{
 				if (maisProximo == null)
 				{
 					maisProximo = array2[i];
 				}
-				else if (!(Vector3.Distance(array2[i].transform.position, playerStatus.gameObject.transform.position) >= Vector3.Distance(maisProximo.transform.position, playerStatus.gameObject.transform.position)))
+				else if (Vector3.Distance(array2[i].transform.position, playerStatus.gameObject.transform.position) < Vector3.Distance(maisProximo.transform.position, playerStatus.gameObject.transform.position))
 				{
 					maisProximo = array2[i];
 				}
 			}
 		}
-		if ((bool)maisProximo)
+		if (maisProximo)
 		{
 			maisProximo.SetActive(false);
 		}
@@ -609,7 +609,7 @@ public class GameManager : MonoBehaviour
 			blocosInstanciados.Push(pedacoAnterior);
 		}
 		cenario2 = (Cenario)pedacoAnterior.GetComponent(typeof(Cenario));
-		if ((bool)cenario2)
+		if (cenario2)
 		{
 			cenario2.Resetar();
 		}
@@ -646,7 +646,7 @@ public class GameManager : MonoBehaviour
 				{
 					obstaculo = obstaculosBaixos[UnityEngine.Random.Range(0, obstaculosBaixos.Length)];
 				}
-				if (!(obstaculo == null))
+				if (obstaculo != null)
 				{
 					// Draws again until it finds an inactive obstacle. If every pooled obstacle is
 					// active it waits a frame between draws until one comes back to the pool.
@@ -692,16 +692,16 @@ public class GameManager : MonoBehaviour
 					if (hitInfo.collider.gameObject.tag.Equals("Obstaculo"))
 					{
 						Obstaculo obstaculo = (Obstaculo)hitInfo.collider.gameObject.GetComponent(typeof(Obstaculo));
-						if ((bool)obstaculo)
+						if (obstaculo)
 						{
 							Transform slotDeItem = obstaculo.GetSlotDeItem(posicaoMoeda.z);
-							if ((bool)slotDeItem)
+							if (slotDeItem)
 							{
 								Vector3 posicaoNoSlot = new Vector3(posicaoMoeda.x, slotDeItem.position.y, posicaoMoeda.z);
 								// When the trail climbs onto an obstacle in the same lane, the
 								// coin before it is raised to the average height to smooth the
 								// step. For example, heights 1 and 3 give 2.
-								if ((bool)ultimaMoeda && !ultimaSobreObstaculo && ultimaMoeda.transform.position.z == posicaoNoSlot.z)
+								if (ultimaMoeda && !ultimaSobreObstaculo && ultimaMoeda.transform.position.z == posicaoNoSlot.z)
 								{
 									float alturaMedia = (ultimaMoeda.transform.position.y + posicaoNoSlot.y) / 2f;
 									Vector3 posicaoUltima = ultimaMoeda.transform.position;
@@ -722,7 +722,7 @@ public class GameManager : MonoBehaviour
 				}
 				else
 				{
-					if (ultimaSobreObstaculo && (bool)ultimaMoeda)
+					if (ultimaSobreObstaculo && ultimaMoeda)
 					{
 						// When the trail comes down off an obstacle, the first coin on the ground
 						// is set halfway between. For example, heights 3 and 1 give 2.
@@ -767,19 +767,19 @@ public class GameManager : MonoBehaviour
 		// spawned per call. Transport needs a QualarioController, a free item and more than 200
 		// distance. The magnet needs no active AtrairMoedas and more than 100. The gem needs more
 		// than 300.
-		if ((bool)playerController && playerController.GetType() == typeof(QualarioController) && !item.activeInHierarchy && !(playerStatus.GetDistanciaPercorrida() <= 200f))
+		if (playerController && playerController.GetType() == typeof(QualarioController) && !item.activeInHierarchy && playerStatus.GetDistanciaPercorrida() > 200f)
 		{
 			gerouItem = SpawnItem(item, (int)chanceTransporte, false, moeda);
 		}
 		if (!gerouItem)
 		{
 			AtrairMoedas atrairMoedas = (AtrairMoedas)UnityEngine.Object.FindObjectOfType(typeof(AtrairMoedas));
-			if (atrairMoedas == null && !(playerStatus.GetDistanciaPercorrida() <= 100f))
+			if (atrairMoedas == null && playerStatus.GetDistanciaPercorrida() > 100f)
 			{
 				gerouItem = SpawnItem(ima, (int)chanceIma, true, moeda);
 			}
 		}
-		if (!gerouItem && !esmeralda.activeInHierarchy && !(playerStatus.GetDistanciaPercorrida() <= 300f))
+		if (!gerouItem && !esmeralda.activeInHierarchy && playerStatus.GetDistanciaPercorrida() > 300f)
 		{
 			gerouItem = SpawnItem(esmeralda, (int)chanceEsmeralda, false, moeda);
 		}
@@ -822,10 +822,10 @@ public class GameManager : MonoBehaviour
 			if (Physics.Linecast(new Vector3(posicao.x, 0f, posicao.z) + new Vector3(0f, 10f, 0f), new Vector3(posicao.x, 0f, posicao.z), out hitInfo) && hitInfo.collider.gameObject.tag.Equals("Obstaculo"))
 			{
 				Obstaculo obstaculo = (Obstaculo)hitInfo.collider.gameObject.GetComponent(typeof(Obstaculo));
-				if ((bool)obstaculo)
+				if (obstaculo)
 				{
 					Transform slotDeItem = obstaculo.GetSlotDeItem(posicao.z);
-					if ((bool)slotDeItem)
+					if (slotDeItem)
 					{
 						Vector3 posicaoItem = _item.transform.position;
 						posicaoItem.y = slotDeItem.position.y;
@@ -857,7 +857,7 @@ public class GameManager : MonoBehaviour
 		ruinas = true;
 		yield return new WaitForSeconds(10f);
 		float t = 0f;
-		while (!(t >= 1f))
+		while (t < 1f)
 		{
 			t += Time.deltaTime / 4f;
 			yield return null;
@@ -872,7 +872,7 @@ public class GameManager : MonoBehaviour
 		}
 		poeiraFanaticos.SetActive(true);
 		meshFanaticos.SetActive(true);
-		if ((bool)somFanaticos)
+		if (somFanaticos)
 		{
 			somFanaticos.TocarSomAlcancando();
 		}
@@ -899,7 +899,7 @@ public class GameManager : MonoBehaviour
 		else if (tipoCenario == TipoCenario.CAVERNA)
 		{
 			StartCoroutine(instance.FalarSemInterrupcoes(TipoDeFalaQualario.RIMAR_CHEGANDO_CAVERNA));
-			while (!(t >= 1f))
+			while (t < 1f)
 			{
 				RenderSettings.fogColor = Color.Lerp(corBgDefault, corBgCaverna, t);
 				cameraPartida.backgroundColor = RenderSettings.fogColor;

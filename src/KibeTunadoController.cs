@@ -32,7 +32,7 @@ public class KibeTunadoController : PlayerController
         collider.height = 1.85f;
         
         transform.position = new Vector3(transform.position.x, transform.position.y + 0.35f, transform.position.z);
-        meshTransporte = (GameObject)UnityEngine.Object.Instantiate(prefab, transform.position, Quaternion.identity);
+        meshTransporte = UnityEngine.Object.Instantiate(prefab, transform.position, Quaternion.identity);
         meshTransporte.transform.parent = transform;
         
         meshTransporte.transform.position = new Vector3(meshTransporte.transform.position.x + 0.02f, meshTransporte.transform.position.y, meshTransporte.transform.position.z);

@@ -29,7 +29,7 @@ public class NuvemController : PlayerController
     	// Lifts the player 0.55 before the cloud mesh is spawned at that position. The mesh is
     	// then offset 1 unit down and 0.19 back so it sits under the hero.
     	transform.position = new Vector3(transform.position.x, transform.position.y+0.55F, transform.position.z);
-		meshTransporte = UnityEngine.Object.Instantiate(nuvemObj, transform.position, Quaternion.identity) as GameObject;
+		meshTransporte = UnityEngine.Object.Instantiate(nuvemObj, transform.position, Quaternion.identity);
 		meshTransporte.transform.parent = transform;
         meshTransporte.transform.position = new Vector3(meshTransporte.transform.position.x, meshTransporte.transform.position.y-1F, meshTransporte.transform.position.z);
         meshTransporte.transform.position = new Vector3(meshTransporte.transform.position.x-0.19F, meshTransporte.transform.position.y, meshTransporte.transform.position.z);

@@ -124,7 +124,7 @@ public class PlayerController : MonoBehaviour
         PlayerInfo.SetPlayerController(this);
 
         //muda a rotacao da mesh para que fique de frente pro jogador, ao inves do lado
-        meshPersonagem = ((GameObject)transform.Find("qualario").gameObject);
+        meshPersonagem = transform.Find("qualario").gameObject;
         meshPersonagem.transform.rotation = Quaternion.Euler(meshPersonagem.transform.rotation.eulerAngles.x, 90, meshPersonagem.transform.rotation.eulerAngles.z);
         // Only subclasses that create meshTransporte before calling base.Start get the spawn
         // sound.

@@ -252,12 +252,12 @@ public class PlayerStatus : MonoBehaviour {
 
 			// An upward normal that does not point to negative x counts as landing on top, so no
 			// hit is processed.
-			if( direcaoBati.y > 0 && !( direcaoBati.x < 0 ) ) {
+			if( direcaoBati.y > 0 && direcaoBati.x >= 0 ) {
 				falasQualario.Falar( TipoDeFalaQualario.PISOU_OBSTACULO );
 			} else {
 				// The z test is true for any nonzero z; the linecast then looks back along z, and
 				// if it meets an obstacle the player only bounces instead of crashing.
-				if( ( direcaoBati.z > 0 || !( direcaoBati.z >= 0 ) ) && !( direcaoBati.x < 0 ) ) {
+				if( ( direcaoBati.z > 0 || direcaoBati.z < 0 ) && direcaoBati.x >= 0 ) {
 					Vector3 direcaoLineCast = new Vector3( );
 					if( direcaoBati.z > 0 )
 						direcaoLineCast = new Vector3( 0, 0, -5 );
@@ -418,7 +418,7 @@ public class PlayerStatus : MonoBehaviour {
 
 		GameObject raio = null;
 		if( this.raioDeReviver )
-			raio = (GameObject)Instantiate( this.raioDeReviver, this.transform.position + new Vector3( 0, 4, 0 ), Quaternion.identity );
+			raio = Instantiate( this.raioDeReviver, this.transform.position + new Vector3( 0, 4, 0 ), Quaternion.identity );
 
 		float tmp = 2;
 		while( tmp > 0 ) {
@@ -431,7 +431,7 @@ public class PlayerStatus : MonoBehaviour {
 
 		yield return new WaitForSeconds( 0.75f );
 
-		GameObject esfera = (GameObject)Instantiate( this.esferaDeReviver, this.transform.position, Quaternion.identity );
+		GameObject esfera = Instantiate( this.esferaDeReviver, this.transform.position, Quaternion.identity );
 		esfera.transform.localScale = new Vector3( 0.2f, 0.2f, 0.2f );
 
 		falasQualario.Falar( TipoDeFalaQualario.REVIVER );

@@ -47,7 +47,7 @@ public class PlayerVisual : MonoBehaviour {
 				go = o as GameObject;
 				vmu = (VisualDoQualario)go.GetComponent( typeof( VisualDoQualario ) );
 				if( vmu && vmu.codigo == cod ) {
-					cobertura = ( GameObject )Instantiate( vmu.gameObject, this.cabeca.position, this.cabeca.rotation );
+					cobertura = Instantiate( vmu.gameObject, this.cabeca.position, this.cabeca.rotation );
 					cobertura.transform.parent = this.cabeca;
 					cobertura.transform.localPosition = vmu.posicao;
 					Quaternion rotCobertura = cobertura.transform.localRotation;
@@ -81,7 +81,7 @@ public class PlayerVisual : MonoBehaviour {
 				go = itm as GameObject;
 				vmu = (VisualDoQualario)go.GetComponent( typeof( VisualDoQualario ) );
 				if( vmu && vmu.codigo == cod ) {
-					oculos = ( GameObject )Instantiate( vmu.gameObject, this.cabeca.position, this.cabeca.rotation );
+					oculos = Instantiate( vmu.gameObject, this.cabeca.position, this.cabeca.rotation );
 					oculos.transform.parent = this.cabeca;
 					oculos.transform.localPosition = vmu.posicao;
 					

@@ -28,7 +28,7 @@ public class SocialHelper : MonoBehaviour
     /// <summary>
     /// Reports whether PlataformasSociais is busy; this and Logado forward to that class.
     /// </summary>
-    public static System.Boolean  Trabalhando()
+    public static bool Trabalhando()
     {
         bool result;
         result = default(bool);
@@ -37,7 +37,7 @@ public class SocialHelper : MonoBehaviour
         return result;
     }
 
-    public static System.Boolean  Logado()
+    public static bool Logado()
     {
         return PlataformasSociais.Logado();
     }

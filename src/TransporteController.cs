@@ -19,7 +19,7 @@ public class SkateVoadorController : PlayerController {
 		this.rbody = (Rigidbody)GetComponent(typeof(Rigidbody));
 		baseOffset = new Vector3(0, 0, 0);
 		GameObject g = Resources.Load("Transportes/SkateVoador") as GameObject;
-		this.meshTransporte = (GameObject)Object.Instantiate(g, transform.position, Quaternion.identity);
+		this.meshTransporte = Object.Instantiate(g, transform.position, Quaternion.identity);
 		this.meshTransporte.transform.parent = this.transform;
 		// The mesh is lowered one unit below the player and turned to 90 degrees about y so it
 		// faces the run direction.
@@ -111,7 +111,7 @@ public class SkateVoadorController : PlayerController {
 		}
 		
 		//Mudança na velocidade das animações no tapete:
-		if (!(animacaoMussa==null)) {
+		if (animacaoMussa != null) {
 			// Animation speed follows forward speed, e.g. 10 gives 1.5 and standing still gives
 			// 0.5.
 			animacaoMussa["no_tapete"].speed = GetComponent<Rigidbody>().velocity.x / 10 + 0.5f;
@@ -157,7 +157,7 @@ public class TapeteVoadorController : PlayerController {
 		GameObject gameObject;
 		
 		gameObject = Resources.Load("Transportes/TapeteVoador") as GameObject;
-		this.meshTransporte = (GameObject)Object.Instantiate(gameObject, transform.position, Quaternion.identity);
+		this.meshTransporte = Object.Instantiate(gameObject, transform.position, Quaternion.identity);
 		this.meshTransporte.transform.parent = this.transform;
 		float tempY = this.meshTransporte.transform.position.y - 1;
 		Vector3 localPosition = this.meshTransporte.transform.position;
@@ -232,7 +232,7 @@ public class TapeteVoadorController : PlayerController {
 		}
 		
 		//Mudança na velocidade das animações no tapete:
-		if (!(animacaoTapete==null) && !(animacaoMussa==null)) {
+		if (animacaoTapete != null && animacaoMussa != null) {
 			animacaoTapete["voando"].speed = GetComponent<Rigidbody>().velocity.x / 10 + 0.5f;
 			animacaoMussa["no_tapete"].speed = GetComponent<Rigidbody>().velocity.x / 10 + 0.5f;
 			animacaoMussa["no_tapete_com_ima"].speed = GetComponent<Rigidbody>().velocity.x / 10 + 0.5f;

@@ -171,7 +171,7 @@ public class Utilidades : MonoBehaviour
 
     public static string GetHashtagDaPlataforma()
     {
-        System.String a = null;
+        string a = null;
         a = @"GooglePlay";
 
         return a;
