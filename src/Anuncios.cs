@@ -16,7 +16,6 @@ public class Anuncios : MonoBehaviour
 
     private bool temBanner ;
 
-    [NonSerialized]
     public const string  adUnitId = "YOUR_AD_UNIT_ID";
 
     private InterstitialAd interstitial ;

@@ -64,10 +64,9 @@ public class Cenario : MonoBehaviour {
 				sorteio = Random.Range(0,maxSorteio);				
 				if( sorteio == 1 ){
 					if( variarRotacao == true){
-						int angulo =  Random.Range(0,360);
 						Quaternion r = ua.transform.rotation;
 						Vector3 ev = r.eulerAngles;
-						ev.y = angulo;
+						ev.y = Random.Range(0,360);
 						r.eulerAngles = ev;
 						ua.transform.rotation = r;
 					}

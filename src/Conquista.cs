@@ -40,10 +40,6 @@ public class Conquista
 
     public virtual string  GetCodigoSocial()
     {
-        string result;
-        result = default(string);
-        result = codigoGooglePlay;
-
-        return result;
+        return codigoGooglePlay;
     }
 }

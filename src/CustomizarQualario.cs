@@ -36,16 +36,13 @@ public class CustomizarQualario : SubMenuPrincipal
         // clones.
         if (!setupOk)
         {
-            var i = 0;
-
             grupoDasCoberturas = new GameObject("Grupo das Coberturas");
             grupoDasCoberturas.transform.position = cabecaDoQualario.position;
             grupoDasCoberturas.transform.rotation = cabecaDoQualario.rotation;
         
             if (coberturas != null)
             {
-                i = 0;
-                for (; i < coberturas.Length; i++)
+                for (var i = 0; i < coberturas.Length; i++)
                 {
                     // Each prefab slot is overwritten with its instance, so after setup these
                     // arrays no longer reference the prefabs.
@@ -55,8 +52,7 @@ public class CustomizarQualario : SubMenuPrincipal
                     // item's offset is relative to the head group rather than to the world.
                     coberturas[i].transform.localPosition = coberturas[i].posicao;
                     var quat = coberturas[i].transform.localRotation;
-                    var r = coberturas[i].rotacao;
-                    quat.eulerAngles = r;
+                    quat.eulerAngles = coberturas[i].rotacao;
                     coberturas[i].transform.localRotation = quat;
                     coberturas[i].gameObject.SetActive(false);
                 }
@@ -66,8 +62,7 @@ public class CustomizarQualario : SubMenuPrincipal
             
             if (roupas != null)
             {
-                i = 0;
-                for (; i < roupas.Length; i++)
+                for (var i = 0; i < roupas.Length; i++)
                 {
                     roupas[i] = Instantiate(roupas[i], Vector3.zero, Quaternion.identity);
                     roupas[i].transform.parent = grupoDasRoupas.transform;
@@ -82,16 +77,14 @@ public class CustomizarQualario : SubMenuPrincipal
         
             if (oculos != null)
             {
-                i = 0;
-                for (; i < oculos.Length; i++)
+                for (var i = 0; i < oculos.Length; i++)
                 {
                     oculos[i] = Instantiate(oculos[i], cabecaDoQualario.position, cabecaDoQualario.rotation);
                     oculos[i].transform.parent = grupoDosOculos.transform;
                     oculos[i].transform.localPosition = oculos[i].posicao;
-                    var quat2 = oculos[i].transform.localRotation;
-                    var r2 = oculos[i].rotacao;
-                    quat2.eulerAngles = r2;
-                    oculos[i].transform.localRotation = quat2;
+                    var quat = oculos[i].transform.localRotation;
+                    quat.eulerAngles = oculos[i].rotacao;
+                    oculos[i].transform.localRotation = quat;
                     oculos[i].gameObject.SetActive(false);
                 }
             }

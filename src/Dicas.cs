@@ -40,7 +40,7 @@ public class Dicas : MonoBehaviour {
 		}else{
 			// Hidden at a small scale while waiting to become visible.
 			transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
-			textosDicas = (TextosDicas)gameObject.AddComponent( typeof(TextosDicas));;
+			textosDicas = (TextosDicas)gameObject.AddComponent( typeof(TextosDicas));
 			
 			textos = Textos.GetInstance();
 			guiSkin = Resources.Load("Skins/Interface") as GUISkin;

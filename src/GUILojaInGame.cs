@@ -8,10 +8,6 @@ using UnityEngine.UI;
 [Serializable]
 public class GUILojaInGame : GUILoja
 {
-	public GUILojaInGame()
-	{
-	}
-
     public override void SetBotaoLoja(Button bt)
     {
         botaoLoja = bt;

@@ -68,18 +68,16 @@ public class GUIMenuPrincipal : MenuPrincipal
 								GUI.skin = guiSkin;
 								
 						if (guiAlfa > 0) {
-								float alfa = guiAlfa;
 								Color c = GUI.color;
-								c.a = alfa;
+								c.a = guiAlfa;
 								GUI.color = c;
 								// The box starts above and left of the origin, so the black cover
 								// reaches past the group edges.
 								GUI.Box (new Rect (-200, -110, 1196, 1712), string.Empty, "preto");
 								// Alpha is reset to 1, not to its earlier value, so controls drawn
 								// after this are opaque.
-								int idAlfa = 1;
 								Color c2 = GUI.color;
-								c2.a = idAlfa;
+								c2.a = 1;
 								GUI.color = c2;
 						}
 
@@ -184,15 +182,13 @@ public class GUIMenuPrincipal : MenuPrincipal
 					{
 						// PingPong goes 0 to 1 and back to 0 every two seconds, which makes the
 						// hint blink.
-						float alpha = Mathf.PingPong(Time.time,1);
 						Color c = GUI.color;
-						c.a = alpha;
+						c.a = Mathf.PingPong(Time.time,1);
 						GUI.color = c;
 						
 						GUI.Label(guiRects.lbToqueNoQualario,textos.GetTexto(TextosEnum.FR002),"textoGrandeCentro");
-						int id = 1;
 						Color c1 = GUI.color;
-						c1.a = id;
+						c1.a = 1;
 						GUI.color = c1;
 					}
 
@@ -289,14 +285,12 @@ public class GUIMenuPrincipal : MenuPrincipal
 					// Drawn last, so the fade cover sits on top of the whole menu.
 					if (guiAlfa > 0)
 					{
-						float alfa = guiAlfa;
 						Color c = GUI.color;
-						c.a = alfa;
+						c.a = guiAlfa;
 						GUI.color = c;
 						GUI.Box (new Rect (-200, -110, 1196, 1712), string.Empty, "preto");
-						int idAlfa = 1;
 						Color c2 = GUI.color;
-						c2.a = idAlfa;
+						c2.a = 1;
 						GUI.color = c2;
 					}			
 				}
@@ -312,15 +306,13 @@ public class GUIMenuPrincipal : MenuPrincipal
 	public override void Update ()
 	{
 
-		bool log = true;
-
 		if(gameManager.IniciouJogo())
 			return;
 	
 		if(subMenuAberto)
 			return;
 		
-		if(loja.enabled == log)
+		if(loja.enabled)
 			return;
 		
 		if(msgSocial)

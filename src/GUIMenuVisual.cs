@@ -88,11 +88,10 @@ public class GUIMenuVisual : CustomizarQualario
         }
     }
 
-    public virtual System.Collections.IEnumerator AnimarCamera(Vector3 _posFinal, Vector3 _rotFinal, float vl)
+    public virtual System.Collections.IEnumerator AnimarCamera(Vector3 posFinal, Vector3 _rotFinal, float vl)
     {
         animandoCamera = true;
         Vector3 posInicial = transform.position;
-        Vector3 posFinal = _posFinal;
         Quaternion rotInicial = transform.rotation;
         Quaternion rotFinal = default(Quaternion);
         rotFinal.eulerAngles = _rotFinal;
@@ -166,8 +165,7 @@ public class GUIMenuVisual : CustomizarQualario
         else
         {
             GUI.BeginGroup(guiRects.grCustomizarCamelo);
-            Rect position = new Rect(304f, 808f, 254f, 72f);
-            GUI.BeginGroup(position);
+            GUI.BeginGroup(new Rect(304f, 808f, 254f, 72f));
             if (tipoDeParte == TipoDeParteQualario.COBERTURA)
             {
                 GUI.Label(new Rect(2f, 2f, 94f, 100f), string.Empty, "botaoSelecionado");

@@ -70,9 +70,6 @@ public class GUIRects{
 
 	public Rect bgBoxConquistas;
 
-	public GUIRects(){
-	}
-
 	/// <summary>
 	/// Resets the cached ratio and rebuilds the layout, so it must run again after a screen size
 	/// change; any saved zoom is reapplied by the new instance.

@@ -32,9 +32,6 @@ public class GUITelaDePontos : TelaDePontos
 
 	virtual public void OnGUI ()
 	{
-		// Compared with temProgressoCamelo below. This is the same as testing the flag directly.
-		var verdadeiro = true;
-
 		// Nothing is drawn, not even the title, until the base class raises mostrarInterface.
 		if(!mostrarInterface) return;
 		
@@ -53,7 +50,7 @@ public class GUITelaDePontos : TelaDePontos
 			{
 				// The << and >> pager is only drawn when there is a page beyond the scoreboards.
 				// That is the achievements list or the camel progress.
-				if(conquistas != null || temProgressoCamelo == verdadeiro)
+				if(conquistas != null || temProgressoCamelo)
 				{
 					if(telaAtiva == TelasFimDeJogo.PLACARES)
 					{
@@ -264,8 +261,7 @@ public class GUITelaDePontos : TelaDePontos
 
 	virtual public void CompartilharNoTwitter ()
 	{
-		string texto = null;
-		texto = textos.GetTextoTwitter(playerInfo.distancia, playerInfo.latifas, playerInfo.pontos);
+		string texto = textos.GetTextoTwitter(playerInfo.distancia, playerInfo.latifas, playerInfo.pontos);
 		// Escaped so spaces and symbols in the localized text survive inside the query string.
 		texto = WWW.EscapeURL(texto);
 		Application.OpenURL("https://twitter.com/intent/tweet?text="+texto+"&hashtags=Qualario3DRun,"+Utilidades.GetHashtagDaPlataforma());

@@ -24,8 +24,6 @@ public class GUITransportes : MenuTransportes
 	
 	override public void OnGUI()
 	{
-		bool botaoAtivo = false;
-
 		if(MenuLoja.LojaAberta()) return;
 		
 		GUI.matrix = guiRects.matrix;
@@ -88,8 +86,7 @@ public class GUITransportes : MenuTransportes
 					GUI.Label(new Rect(160f, 14f, 350f, 50f), textosTransportes.GetNome(transporteVisualizado.codigo), "textoMedioGrandeCentro");
 					GUI.Label(new Rect(160f, 60f, 350f, 100f), textos.GetTexto(TextosEnum.EVASAO)+": +"+transporteVisualizado.mEvasaoString+"%", "textoNormalCentro");					
 					
-					Rect btComprarRect = new Rect();
-					btComprarRect = new Rect(210f, 220f, 240f, 100f);
+					Rect btComprarRect = new Rect(210f, 220f, 240f, 100f);
 					if(playerInfo.GetTransportesAdquiridos().Contains(transporteVisualizado.codigo))
 					{
 						// The currently equipped vehicle offers dismount. Any other owned vehicle
@@ -119,7 +116,6 @@ public class GUITransportes : MenuTransportes
 					}
 					else //Transporte ainda não foi adquirido
 					{
-						btComprarRect = new Rect(210f, 220f, 240f, 100f);
 						// Buying is only enabled when coins cover the price. Otherwise a store
 						// shortcut appears 250 units to the right, 50 units narrower.
 						if(playerInfo.GetPlayerStatus().GetMoedas() >= transporteVisualizado.preco)
@@ -151,8 +147,6 @@ public class GUITransportes : MenuTransportes
 							GUI.Label(new Rect(418f, 30f, 94f, 94f), "", "botaoInativo"); //Caixa de Customizar
 							GUI.Label(new Rect(438f, 49f, 47, 46), "", "btCustomizar");
 						}
-						
-						botaoAtivo = true;
 					}
 				}
 			

@@ -186,14 +186,13 @@ public class GameManager : MonoBehaviour
 
 	public virtual void Start()
 	{
-		int i = 0;
 		esmeralda = UnityEngine.Object.Instantiate(esmeralda, new Vector3(0f, -100f, 0f), Quaternion.identity);
 		esmeralda.SetActive(false);
 		item = UnityEngine.Object.Instantiate(item, new Vector3(0f, -100f, 0f), Quaternion.identity);
 		item.SetActive(false);
 		GameObject gameObject = new GameObject("Grupo Moedas");
 		moedas = new GameObject[maxNumeroDeMoedas];
-		for (; i < maxNumeroDeMoedas; i++)
+		for (int i = 0; i < maxNumeroDeMoedas; i++)
 		{
 			moedas[i] = UnityEngine.Object.Instantiate(moeda, new Vector3(0f, -100f, 0f), Quaternion.identity);
 			moedas[i].transform.parent = gameObject.transform;
@@ -241,27 +240,23 @@ public class GameManager : MonoBehaviour
 		while (t < 1f)
 		{
 			t += 2f * Time.deltaTime;
-			float y = Mathf.Lerp(rotacaoInicialCamMenu, -68.5f, t);
 			Quaternion rotacaoY = cameraMenu.transform.rotation;
 			Vector3 angulosY = rotacaoY.eulerAngles;
-			angulosY.y = y;
+			angulosY.y = Mathf.Lerp(rotacaoInicialCamMenu, -68.5f, t);
 			rotacaoY.eulerAngles = angulosY;
 			cameraMenu.transform.rotation = rotacaoY;
-			float x = Mathf.Lerp(inclinacaoInicialCamMenu, 4f, t);
 			Quaternion rotacaoX = cameraMenu.transform.rotation;
 			Vector3 angulosX = rotacaoX.eulerAngles;
-			angulosX.x = x;
+			angulosX.x = Mathf.Lerp(inclinacaoInicialCamMenu, 4f, t);
 			rotacaoX.eulerAngles = angulosX;
 			cameraMenu.transform.rotation = rotacaoX;
 			cameraMenu.fieldOfView = Mathf.Lerp(fov, 40f, t);
 			yield return null;
 		}
 		yield return new WaitForSeconds(1.25f);
-		FalasQualario instance = FalasQualario.GetInstance();
-		StartCoroutine(instance.FalarSemInterrupcoes(TipoDeFalaQualario.INICIO_PARTIDA));
+		StartCoroutine(FalasQualario.GetInstance().FalarSemInterrupcoes(TipoDeFalaQualario.INICIO_PARTIDA));
 		yield return new WaitForSeconds(0.75f);
 		t = 0f;
-		float angulo = jogador.transform.rotation.eulerAngles.y;
 		Vector3 posIniCamMenu = cameraMenu.transform.position;
 		Quaternion rotIniCamMenu = cameraMenu.transform.rotation;
 		float yIniJogador = jogador.transform.rotation.eulerAngles.y;
@@ -271,10 +266,9 @@ public class GameManager : MonoBehaviour
 			t += 2f * Time.deltaTime;
 			cameraMenu.transform.position = Vector3.Lerp(posIniCamMenu, cameraPartida.transform.position, t);
 			cameraMenu.transform.rotation = Quaternion.Lerp(rotIniCamMenu, cameraPartida.transform.rotation, t);
-			float yJogador = Mathf.Lerp(yIniJogador, 0f, t);
 			Quaternion rotacaoJogador = jogador.transform.rotation;
 			Vector3 angulosJogador = rotacaoJogador.eulerAngles;
-			angulosJogador.y = yJogador;
+			angulosJogador.y = Mathf.Lerp(yIniJogador, 0f, t);
 			rotacaoJogador.eulerAngles = angulosJogador;
 			jogador.transform.rotation = rotacaoJogador;
 			cameraMenu.fieldOfView = Mathf.Lerp(fov, 60f, t);
@@ -337,16 +331,14 @@ public class GameManager : MonoBehaviour
 	{
 		if (afastouCamera)
 		{
-			float xDestruidor = jogador.transform.position.x - destruidorOffset;
 			Vector3 posicaoDestruidor = destruidor.position;
-			posicaoDestruidor.x = xDestruidor;
+			posicaoDestruidor.x = jogador.transform.position.x - destruidorOffset;
 			destruidor.position = posicaoDestruidor;
 		}
 		if (cameraPartida)
 		{
-			float xCamera = jogador.transform.position.x - offSetNovaCamera;
 			Vector3 posicaoCamera = cameraPartida.gameObject.transform.position;
-			posicaoCamera.x = xCamera;
+			posicaoCamera.x = jogador.transform.position.x - offSetNovaCamera;
 			cameraPartida.gameObject.transform.position = posicaoCamera;
 		}
 		if (!playerStatus.EstaMorto())
@@ -453,9 +445,8 @@ public class GameManager : MonoBehaviour
 		meshFanaticos.SetActive(true);
 		// Waits a frame after turning the crowd on before lining it up with the player's lane.
 		yield return null;
-		float zJogador = jogador.transform.position.z;
 		Vector3 position = fanaticos.transform.position;
-		position.z = zJogador;
+		position.z = jogador.transform.position.z;
 		fanaticos.transform.position = position;
 		float t = 0f;
 		float xFanaticos = fanaticos.transform.position.x;
@@ -464,9 +455,8 @@ public class GameManager : MonoBehaviour
 		{
 			// The crowd reaches the player over about one second.
 			t += Time.deltaTime;
-			float xAtual = Mathf.Lerp(xFanaticos, jogador.transform.position.x, t);
 			Vector3 posicaoFanaticos = fanaticos.transform.position;
-			posicaoFanaticos.x = xAtual;
+			posicaoFanaticos.x = Mathf.Lerp(xFanaticos, jogador.transform.position.x, t);
 			fanaticos.transform.position = posicaoFanaticos;
 			yield return null;
 		}
@@ -475,8 +465,7 @@ public class GameManager : MonoBehaviour
 			somFanaticos.TocarSomFim();
 		}
 		yield return new WaitForSeconds(0.5f);
-		FalasQualario instance = FalasQualario.GetInstance();
-		StartCoroutine(instance.FalarSemInterrupcoes(TipoDeFalaQualario.FIM_DE_JOGO));
+		StartCoroutine(FalasQualario.GetInstance().FalarSemInterrupcoes(TipoDeFalaQualario.FIM_DE_JOGO));
 	}
 
 	public virtual IEnumerator AumentarVelocidade()
@@ -501,23 +490,21 @@ public class GameManager : MonoBehaviour
 
 	public virtual void DestruirObstaculoAFrente()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Obstaculo");
+		GameObject[] obstaculos = GameObject.FindGameObjectsWithTag("Obstaculo");
 		GameObject maisProximo = null;
-		GameObject[] array2 = array;
-		int i = 0;
-		for (int length = array2.Length; i < length; i++)
+		for (int i = 0; i < obstaculos.Length; i++)
 		{
 			// Only obstacles more than 1 unit ahead of the player count. The lower-or-ahead
 			// variant reaches 3 units behind.
-			if (array2[i].transform.position.x > playerStatus.gameObject.transform.position.x + 1f)
+			if (obstaculos[i].transform.position.x > playerStatus.gameObject.transform.position.x + 1f)
 			{
 				if (maisProximo == null)
 				{
-					maisProximo = array2[i];
+					maisProximo = obstaculos[i];
 				}
-				else if (Vector3.Distance(array2[i].transform.position, playerStatus.gameObject.transform.position) < Vector3.Distance(maisProximo.transform.position, playerStatus.gameObject.transform.position))
+				else if (Vector3.Distance(obstaculos[i].transform.position, playerStatus.gameObject.transform.position) < Vector3.Distance(maisProximo.transform.position, playerStatus.gameObject.transform.position))
 				{
-					maisProximo = array2[i];
+					maisProximo = obstaculos[i];
 				}
 			}
 		}
@@ -529,21 +516,19 @@ public class GameManager : MonoBehaviour
 
 	public virtual void DestruirObstaculoAbaixoOuAFrente()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Obstaculo");
+		GameObject[] obstaculos = GameObject.FindGameObjectsWithTag("Obstaculo");
 		GameObject maisProximo = null;
-		GameObject[] array2 = array;
-		int i = 0;
-		for (int length = array2.Length; i < length; i++)
+		for (int i = 0; i < obstaculos.Length; i++)
 		{
-			if (array2[i].transform.position.x > playerStatus.gameObject.transform.position.x - 3f)
+			if (obstaculos[i].transform.position.x > playerStatus.gameObject.transform.position.x - 3f)
 			{
 				if (maisProximo == null)
 				{
-					maisProximo = array2[i];
+					maisProximo = obstaculos[i];
 				}
-				else if (Vector3.Distance(array2[i].transform.position, playerStatus.gameObject.transform.position) < Vector3.Distance(maisProximo.transform.position, playerStatus.gameObject.transform.position))
+				else if (Vector3.Distance(obstaculos[i].transform.position, playerStatus.gameObject.transform.position) < Vector3.Distance(maisProximo.transform.position, playerStatus.gameObject.transform.position))
 				{
-					maisProximo = array2[i];
+					maisProximo = obstaculos[i];
 				}
 			}
 		}
@@ -565,8 +550,7 @@ public class GameManager : MonoBehaviour
 			blocosInstanciados.Push(pedacoAnterior);
 			nBlocosCenario++;
 			posicaoProximoPedaco.x += blocosOffset;
-			GameObject[] baixos = Cenario.GetCenarioAtual().obstaculosBaixos;
-			StartCoroutine(CriarPoolDeObstaculos(baixos, Cenario.GetCenarioAtual().tipoDoCenario));
+			StartCoroutine(CriarPoolDeObstaculos(Cenario.GetCenarioAtual().obstaculosBaixos, Cenario.GetCenarioAtual().tipoDoCenario));
 			inicializado = true;
 			return;
 		}
@@ -907,9 +891,5 @@ public class GameManager : MonoBehaviour
 				yield return null;
 			}
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -157,9 +157,8 @@ public class KibeTunadoController : PlayerController
 			// greater than 0.
 			if(transform.rotation.eulerAngles.z > 0){
 				Quaternion alvo = new Quaternion();
-				int zAlvo = 0;
 				Vector3 angulos = alvo.eulerAngles;
-				angulos.z = zAlvo;
+				angulos.z = 0;
 				alvo.eulerAngles = angulos;
 				
 				transform.rotation = Quaternion.Lerp(transform.rotation, alvo, Time.deltaTime * 3.5f);

@@ -5,14 +5,6 @@ using UnityEngine;
 [Serializable]
 public partial class MenuLoja : SubMenuPrincipal
 {
-	public MenuLoja()
-	{
-	}
-
-	static MenuLoja()
-	{
-	}
-
 	public static void SetTipoItens(int tipo)
 	{
 		tipoItens = tipo;
@@ -235,21 +227,19 @@ public partial class MenuLoja : SubMenuPrincipal
 	public virtual void EntregarCompra(string codigoProduto)
 	{
 		SetEstadoLoja(EstadoLoja.ENTREGANDO);
-		string codigo = codigoProduto;
-		Produto[] lista = produtos;
-		for (int i = 0; i < lista.Length; i++)
+		for (int i = 0; i < produtos.Length; i++)
 		{
-			if (lista[i].codigo == codigo)
+			if (produtos[i].codigo == codigoProduto)
 			{
-				if (lista[i].tipo == TipoProduto.ESMERALDAS)
+				if (produtos[i].tipo == TipoProduto.ESMERALDAS)
 				{
-					EntregarEsmeraldas(lista[i].quantidade);
+					EntregarEsmeraldas(produtos[i].quantidade);
 				}
-				if (lista[i].tipo == TipoProduto.MOEDAS)
+				if (produtos[i].tipo == TipoProduto.MOEDAS)
 				{
-					EntregarMoedas(lista[i].quantidade);
+					EntregarMoedas(produtos[i].quantidade);
 				}
-				if (lista[i].tipo == TipoProduto.ADS && !PlayerInfo.GetPlayerInfo().removeuAds)
+				if (produtos[i].tipo == TipoProduto.ADS && !PlayerInfo.GetPlayerInfo().removeuAds)
 				{
 					PlayerInfo.GetPlayerInfo().removeuAds = true;
 					PlayerInfo.GetPlayerInfo().Salvar(true, false);

@@ -256,18 +256,16 @@ public partial class MenuPrincipal : MonoBehaviour {
 		AbrirLojaEspecifica(3);
 	}
 	
-	public virtual void RecebeuLeaderboard(string placarID, int score) {
-		int pontos = score;
-		string mscr = placarID;
+	public virtual void RecebeuLeaderboard(string placarID, int pontos) {
 		
-		if(mscr.Equals(SocialHelper.GetCodigoPlacar(PlacaresSociais.MELHOR_PONTUACAO))){
+		if(placarID.Equals(SocialHelper.GetCodigoPlacar(PlacaresSociais.MELHOR_PONTUACAO))){
 			//SM melhor pontos
 			if(PlayerInfo.GetPlayerInfo().GetMaxPontos() <= pontos){
 				PlayerInfo.GetPlayerInfo().SetMaxPontos(pontos);
 			}
 			else
 				PlataformasSociais.AtualizarLeaderboard(SocialHelper.GetCodigoPlacar(PlacaresSociais.MELHOR_PONTUACAO), PlayerInfo.GetPlayerInfo().GetMaxPontos());
-		}else if(mscr.Equals(SocialHelper.GetCodigoPlacar(PlacaresSociais.MELHOR_DISTANCIA))){
+		}else if(placarID.Equals(SocialHelper.GetCodigoPlacar(PlacaresSociais.MELHOR_DISTANCIA))){
 			//SM melhor distancia
 			
 			if(PlayerInfo.GetPlayerInfo().GetMaxDistancia() <= pontos){
@@ -276,7 +274,7 @@ public partial class MenuPrincipal : MonoBehaviour {
 			else
 				PlataformasSociais.AtualizarLeaderboard(SocialHelper.GetCodigoPlacar(PlacaresSociais.MELHOR_DISTANCIA), PlayerInfo.GetPlayerInfo().GetMaxDistancia());
 			
-		}else if(mscr.Equals(SocialHelper.GetCodigoPlacar(PlacaresSociais.PONTUACAO_TOTAL))){
+		}else if(placarID.Equals(SocialHelper.GetCodigoPlacar(PlacaresSociais.PONTUACAO_TOTAL))){
 			//SM pontuação total
 			
 			if(PlayerInfo.GetPlayerInfo().GetPontosTotais() <= pontos){
@@ -285,7 +283,7 @@ public partial class MenuPrincipal : MonoBehaviour {
 			else
 				PlataformasSociais.AtualizarLeaderboard(SocialHelper.GetCodigoPlacar(PlacaresSociais.PONTUACAO_TOTAL), PlayerInfo.GetPlayerInfo().GetPontosTotais());
 			
-		}else if(mscr.Equals(SocialHelper.GetCodigoPlacar(PlacaresSociais.DISTANCIA_TOTAL))){
+		}else if(placarID.Equals(SocialHelper.GetCodigoPlacar(PlacaresSociais.DISTANCIA_TOTAL))){
 			//SM distancia total
 			
 			if(PlayerInfo.GetPlayerInfo().GetDistanciaTotal() <= pontos){

@@ -66,9 +66,8 @@ public class MenuTransportes : SubMenuPrincipal {
 				posicao.y = transportes[i].yPosLoja;
 				transportes[i].instanciaLoja.transform.localPosition = posicao;
 				
-				int comIntegerr = 3;
 				posicao = transportes[i].instanciaLoja.transform.localPosition;
-				posicao.z = comIntegerr;
+				posicao.z = 3;
 				transportes[i].instanciaLoja.transform.localPosition = posicao;
 				
 				
@@ -106,10 +105,9 @@ public class MenuTransportes : SubMenuPrincipal {
 			transporteVisualizado = transportes[indiceTransporte];
 		}
 		
-		float xx = transporteVisualizado.instanciaLoja.transform.position.x;
 		Vector3 camPos = cameraTransportes.transform.position;
 		
-		camPos.x = xx;
+		camPos.x = transporteVisualizado.instanciaLoja.transform.position.x;
 		cameraTransportes.transform.position = camPos;
 		
 		carregandoTransportes = false;
@@ -151,10 +149,9 @@ public class MenuTransportes : SubMenuPrincipal {
 		Utilidades.SomDeAlternarBotoes();
 		
 		transporteVisualizado = t;
-		float xx = transporteVisualizado.instanciaLoja.transform.position.x;
 		Vector3 camPos = cameraTransportes.transform.position;
 		
-		camPos.x = xx;
+		camPos.x = transporteVisualizado.instanciaLoja.transform.position.x;
 		cameraTransportes.transform.position = camPos;
 	}
 	

@@ -256,9 +256,7 @@ public class PlayerController : MonoBehaviour
 		return NoChao(basePos, 1.5F);
     }
     public virtual bool NoChao(Vector3 basePos, float dist){
-        bool chao = Physics.Raycast(basePos, Vector3.down, dist);
-
-        return chao;
+        return Physics.Raycast(basePos, Vector3.down, dist);
 
     }
     public virtual bool PodePular(Vector3 basePos){

@@ -422,7 +422,7 @@ public class PlayerStatus : MonoBehaviour {
 
 		float tmp = 2;
 		while( tmp > 0 ) {
-			this.gameObject.transform.position = this.gameObject.transform.position = new Vector3( this.gameObject.transform.position.x, this.gameObject.transform.position.y + 2 * Time.deltaTime, this.gameObject.transform.position.z );
+			this.gameObject.transform.position = new Vector3( this.gameObject.transform.position.x, this.gameObject.transform.position.y + 2 * Time.deltaTime, this.gameObject.transform.position.z );
 			tmp -= Time.deltaTime;
 			yield return null;
 		}

@@ -30,11 +30,7 @@ public class SocialHelper : MonoBehaviour
     /// </summary>
     public static bool Trabalhando()
     {
-        bool result;
-        result = default(bool);
-        result = PlataformasSociais.Trabalhando();
-
-        return result;
+        return PlataformasSociais.Trabalhando();
     }
 
     public static bool Logado()

@@ -5,9 +5,6 @@ public class SkateVoadorController : PlayerController {
 	
 	private Animation animacaoMussa;
 
-	public SkateVoadorController() {
-	}
-
 	public override void Start(){
 		this.rotacionarTransporte = true;
 		// Set before base.Start so the base class sees this transport's value.
@@ -18,21 +15,19 @@ public class SkateVoadorController : PlayerController {
 		c.height = 1.75f;
 		this.rbody = (Rigidbody)GetComponent(typeof(Rigidbody));
 		baseOffset = new Vector3(0, 0, 0);
-		GameObject g = Resources.Load("Transportes/SkateVoador") as GameObject;
-		this.meshTransporte = Object.Instantiate(g, transform.position, Quaternion.identity);
+		GameObject skate = Resources.Load("Transportes/SkateVoador") as GameObject;
+		this.meshTransporte = Object.Instantiate(skate, transform.position, Quaternion.identity);
 		this.meshTransporte.transform.parent = this.transform;
 		// The mesh is lowered one unit below the player and turned to 90 degrees about y so it
 		// faces the run direction.
-		float tempY = this.meshTransporte.transform.position.y - 1;
-		Vector3 localPosition = this.meshTransporte.transform.position;
-		localPosition.y = tempY;
-		meshTransporte.transform.position = localPosition;
-		int tempRotation = 90;
-		Quaternion localRotation = this.meshTransporte.transform.rotation;
-		Vector3 localAngle = localRotation.eulerAngles;
-		localAngle.y = tempRotation;
-		localRotation.eulerAngles = localAngle;
-		meshTransporte.transform.rotation = localRotation;
+		Vector3 posicao = this.meshTransporte.transform.position;
+		posicao.y -= 1;
+		meshTransporte.transform.position = posicao;
+		Quaternion rotacao = this.meshTransporte.transform.rotation;
+		Vector3 angulos = rotacao.eulerAngles;
+		angulos.y = 90;
+		rotacao.eulerAngles = angulos;
+		meshTransporte.transform.rotation = rotacao;
 
 		this.somMudarFaixa = Resources.Load("Audio/Transportes/AE006_hoverboard_mudando_faixa") as AudioClip;
 		this.somPular = Resources.Load("Audio/Transportes/AE007_hoverboard_pulando") as AudioClip;
@@ -77,10 +72,9 @@ public class SkateVoadorController : PlayerController {
 		}
 		// Above 4.5 vertical speed is zeroed each physics step, capping the height.
 		if (this.transform.position.y > 4.5f){
-			int tempY = 0;
-			Vector3 localSpeed = this.rbody.velocity;
-			localSpeed.y = tempY;
-			this.rbody.velocity = localSpeed;
+			Vector3 velocidade = this.rbody.velocity;
+			velocidade.y = 0;
+			this.rbody.velocity = velocidade;
 		}
 	}
 
@@ -137,9 +131,6 @@ public class TapeteVoadorController : PlayerController {
 	private Animation animacaoTapete;
 	private AudioSource audioSrc;
 
-	public TapeteVoadorController() {
-	}
-	
 	public override void SetControlavel(bool vl){
 		base.SetControlavel(vl);
 		// Clears a queued jump so it does not fire when control changes.
@@ -154,21 +145,17 @@ public class TapeteVoadorController : PlayerController {
 		c.height = 1.78f;
 		// The carpet rider starts 0.1 higher to fit the taller collider.
 		this.transform.position += new Vector3(0, 0.1f, 0);
-		GameObject gameObject;
-		
-		gameObject = Resources.Load("Transportes/TapeteVoador") as GameObject;
-		this.meshTransporte = Object.Instantiate(gameObject, transform.position, Quaternion.identity);
+		GameObject tapete = Resources.Load("Transportes/TapeteVoador") as GameObject;
+		this.meshTransporte = Object.Instantiate(tapete, transform.position, Quaternion.identity);
 		this.meshTransporte.transform.parent = this.transform;
-		float tempY = this.meshTransporte.transform.position.y - 1;
-		Vector3 localPosition = this.meshTransporte.transform.position;
-		localPosition.y = tempY;
-		this.meshTransporte.transform.position = localPosition;
-		int tempRotation = 90;
-		Quaternion localRotation = this.meshTransporte.transform.rotation;
-		Vector3 localAngle = localRotation.eulerAngles;
-		localAngle.y = tempRotation;
-		localRotation.eulerAngles = localAngle;
-		this.meshTransporte.transform.rotation = localRotation;
+		Vector3 posicao = this.meshTransporte.transform.position;
+		posicao.y -= 1;
+		this.meshTransporte.transform.position = posicao;
+		Quaternion rotacao = this.meshTransporte.transform.rotation;
+		Vector3 angulos = rotacao.eulerAngles;
+		angulos.y = 90;
+		rotacao.eulerAngles = angulos;
+		this.meshTransporte.transform.rotation = rotacao;
 
 		this.somMudarFaixa = Resources.Load("Audio/Transportes/AE012_tapete_mudando_faixa") as AudioClip;
 		this.somPular = Resources.Load("Audio/Transportes/AE013_tapete_pulando") as AudioClip;

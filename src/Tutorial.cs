@@ -29,9 +29,8 @@ public class Tutorial : MonoBehaviour
         // first frame past the limit, so the hint can end slightly beyond ±200.
         while(esquerda.rectTransform.anchoredPosition.x > -200.0f)
         {
-            float novoX = esquerda.rectTransform.anchoredPosition.x - 200.0f * (Time.deltaTime * velocidadeAnim);
             Vector2 posicao = esquerda.rectTransform.anchoredPosition;
-            posicao.x = novoX;
+            posicao.x -= 200.0f * (Time.deltaTime * velocidadeAnim);
             esquerda.rectTransform.anchoredPosition = posicao;
             yield return null;
         }
@@ -40,9 +39,8 @@ public class Tutorial : MonoBehaviour
         direita.gameObject.SetActive(true);
         while(direita.rectTransform.anchoredPosition.x < 200.0f)
         {
-            float novoX = direita.rectTransform.anchoredPosition.x + 200.0f * (Time.deltaTime * velocidadeAnim);
             Vector2 posicao = direita.rectTransform.anchoredPosition;
-            posicao.x = novoX;
+            posicao.x += 200.0f * (Time.deltaTime * velocidadeAnim);
             direita.rectTransform.anchoredPosition = posicao;
             yield return null;
         }
@@ -51,9 +49,8 @@ public class Tutorial : MonoBehaviour
         cima.gameObject.SetActive(true);
         while(cima.rectTransform.anchoredPosition.y < 200.0f)
         {
-            float novoY = cima.rectTransform.anchoredPosition.y + 200.0f * (Time.deltaTime * velocidadeAnim);
             Vector2 posicao = cima.rectTransform.anchoredPosition;
-            posicao.y = novoY;
+            posicao.y += 200.0f * (Time.deltaTime * velocidadeAnim);
             cima.rectTransform.anchoredPosition = posicao;
             yield return null;
         }

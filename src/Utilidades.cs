@@ -171,10 +171,7 @@ public class Utilidades : MonoBehaviour
 
     public static string GetHashtagDaPlataforma()
     {
-        string a = null;
-        a = @"GooglePlay";
-
-        return a;
+        return "GooglePlay";
     }
 
     /// <summary>
