@@ -98,8 +98,8 @@ public class AtrairMoedas : MonoBehaviour {
 		
 		bool bRet = false;
 		
-		foreach( GameObject ua in objetosAtraidos)
-			if( ua == obj)
+		foreach( GameObject atraido in objetosAtraidos)
+			if( atraido == obj)
 				bRet = true;
 				
 		return bRet;

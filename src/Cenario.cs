@@ -45,12 +45,12 @@ public class Cenario : MonoBehaviour {
 	}
 	
 	public virtual void VariarParte(){
-		foreach( GameObject ua in partesVariaveis ){
-			ua.SetActive(false);
+		foreach( GameObject parte in partesVariaveis ){
+			parte.SetActive(false);
 		}
 		// Deactivates all parts, then reactivates exactly one at random.
-		int sort = Random.Range(0, partesVariaveis.Length );
-		partesVariaveis[sort].SetActive(true);
+		int sorteada = Random.Range(0, partesVariaveis.Length );
+		partesVariaveis[sorteada].SetActive(true);
 	}
 	
 	public virtual void VariarObjetos () {
@@ -58,21 +58,21 @@ public class Cenario : MonoBehaviour {
 		if( objetosVariaveis != null){
 			//Sorteando os itens que ficarao ativos
 			int sorteio;
-			foreach(GameObject ua in objetosVariaveis ){
+			foreach(GameObject objeto in objetosVariaveis ){
 				// A value of 1 keeps the object active. With maxSorteio 2 the chance is 1 in 2,
 				// with 4 it is 1 in 4, and at 1 or less the object is never active.
 				sorteio = Random.Range(0,maxSorteio);				
 				if( sorteio == 1 ){
 					if( variarRotacao == true){
-						Quaternion r = ua.transform.rotation;
+						Quaternion r = objeto.transform.rotation;
 						Vector3 ev = r.eulerAngles;
 						ev.y = Random.Range(0,360);
 						r.eulerAngles = ev;
-						ua.transform.rotation = r;
+						objeto.transform.rotation = r;
 					}
-					ua.SetActive(true);
+					objeto.SetActive(true);
 				}else{
-					ua.SetActive(false);
+					objeto.SetActive(false);
 				}
 			}
 		}

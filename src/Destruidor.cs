@@ -35,9 +35,9 @@ public class Destruidor : MonoBehaviour {
 	
 	public virtual void DestruirObjetos( GameObject go ){
 		// Removes the whole parent group when there is one, so siblings go with it.
-		Transform will = go.transform.parent;
-		if(will){
-			Destroy( will.gameObject );
+		Transform pai = go.transform.parent;
+		if(pai){
+			Destroy( pai.gameObject );
 		}else{
 			Destroy( go );	
 		}

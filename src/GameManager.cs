@@ -126,21 +126,21 @@ public class GameManager : MonoBehaviour
 				UnityEngine.Object.Destroy(grupoObstaculos);
 			}
 			grupoObstaculos = new GameObject("Grupo Obstaculos");
-			Array array = new Array();
-			GameObject gameObject;
-			int num = 5;
+			Array copias = new Array();
+			GameObject copia;
+			int copiasPorObstaculo = 5;
 			for (int i = 0; i < baixos.Length; i++)
 			{
-				for (int j = 0; j < num; j++)
+				for (int j = 0; j < copiasPorObstaculo; j++)
 				{
 					// Copies are parked at y = -200, below the track, until GerarObstaculos moves
 					// one into a slot.
-					gameObject = UnityEngine.Object.Instantiate(baixos[i], new Vector3(0f, -200f, 0f), Quaternion.identity);
-					gameObject.transform.parent = grupoObstaculos.transform;
-					array.Push(gameObject);
+					copia = UnityEngine.Object.Instantiate(baixos[i], new Vector3(0f, -200f, 0f), Quaternion.identity);
+					copia.transform.parent = grupoObstaculos.transform;
+					copias.Push(copia);
 				}
 			}
-			obstaculosBaixos = array.ToBuiltin(typeof(GameObject)) as GameObject[];
+			obstaculosBaixos = copias.ToBuiltin(typeof(GameObject)) as GameObject[];
 			renovandoPoolDeObstaculos = false;
 		}
 	}
@@ -190,12 +190,12 @@ public class GameManager : MonoBehaviour
 		esmeralda.SetActive(false);
 		item = UnityEngine.Object.Instantiate(item, new Vector3(0f, -100f, 0f), Quaternion.identity);
 		item.SetActive(false);
-		GameObject gameObject = new GameObject("Grupo Moedas");
+		GameObject grupoMoedas = new GameObject("Grupo Moedas");
 		moedas = new GameObject[maxNumeroDeMoedas];
 		for (int i = 0; i < maxNumeroDeMoedas; i++)
 		{
 			moedas[i] = UnityEngine.Object.Instantiate(moeda, new Vector3(0f, -100f, 0f), Quaternion.identity);
-			moedas[i].transform.parent = gameObject.transform;
+			moedas[i].transform.parent = grupoMoedas.transform;
 			moedas[i].SetActive(false);
 		}
 		// On a retry the menu music is not started. IniciarFaseDois uses the same flag to order
@@ -540,13 +540,13 @@ public class GameManager : MonoBehaviour
 
 	public virtual void GerarMapa()
 	{
-		Cenario cenario2 = null;
+		Cenario cenario = null;
 		if (!inicializado)
 		{
 			// The first call only places the opening piece and builds the first pool from the
 			// current scenery. It puts no obstacles or coins on that piece.
 			pedacoAnterior = UnityEngine.Object.Instantiate(pedacosDeMapa[0], posicaoProximoPedaco, Quaternion.identity);
-			cenario2 = (Cenario)pedacoAnterior.GetComponent(typeof(Cenario));
+			cenario = (Cenario)pedacoAnterior.GetComponent(typeof(Cenario));
 			blocosInstanciados.Push(pedacoAnterior);
 			nBlocosCenario++;
 			posicaoProximoPedaco.x += blocosOffset;
@@ -592,21 +592,21 @@ public class GameManager : MonoBehaviour
 			pedacoAnterior.transform.position = position;
 			blocosInstanciados.Push(pedacoAnterior);
 		}
-		cenario2 = (Cenario)pedacoAnterior.GetComponent(typeof(Cenario));
-		if (cenario2)
+		cenario = (Cenario)pedacoAnterior.GetComponent(typeof(Cenario));
+		if (cenario)
 		{
-			cenario2.Resetar();
+			cenario.Resetar();
 		}
 		nBlocosCenario++;
 		// Connection pieces get coins but no obstacles. Other pieces get obstacles first and their
 		// coins after that, from inside GerarObstaculos.
 		if (!pedacoAnterior.name.Contains("conexao"))
 		{
-			StartCoroutine(GerarObstaculos(cenario2));
+			StartCoroutine(GerarObstaculos(cenario));
 		}
 		else
 		{
-			GerarMoedas(cenario2.transform.position);
+			GerarMoedas(cenario.transform.position);
 		}
 		posicaoProximoPedaco.x += blocosOffset;
 	}
@@ -874,15 +874,15 @@ public class GameManager : MonoBehaviour
 	public virtual IEnumerator AtivarEfeitoDeTransicao(TipoCenario tipoCenario)
 	{
 		float t = 0f;
-		FalasQualario instance = FalasQualario.GetInstance();
+		FalasQualario falasQualario = FalasQualario.GetInstance();
 		if (tipoCenario == TipoCenario.DESERTO)
 		{
 			yield return new WaitForSeconds(1f);
-			StartCoroutine(instance.FalarSemInterrupcoes(TipoDeFalaQualario.RIMAR_CHEGANDO_DESERTO));
+			StartCoroutine(falasQualario.FalarSemInterrupcoes(TipoDeFalaQualario.RIMAR_CHEGANDO_DESERTO));
 		}
 		else if (tipoCenario == TipoCenario.CAVERNA)
 		{
-			StartCoroutine(instance.FalarSemInterrupcoes(TipoDeFalaQualario.RIMAR_CHEGANDO_CAVERNA));
+			StartCoroutine(falasQualario.FalarSemInterrupcoes(TipoDeFalaQualario.RIMAR_CHEGANDO_CAVERNA));
 			while (t < 1f)
 			{
 				RenderSettings.fogColor = Color.Lerp(corBgDefault, corBgCaverna, t);

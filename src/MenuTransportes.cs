@@ -203,10 +203,10 @@ public class MenuTransportes : SubMenuPrincipal {
 		
 		Transporte[] ts = null;
 		
-		TextAsset buggycrash = Resources.Load("XML/transportes") as TextAsset;
-		if(buggycrash != null){
+		TextAsset xmlTransportes = Resources.Load("XML/transportes") as TextAsset;
+		if(xmlTransportes != null){
 			
-			XmlTextReader reader = new XmlTextReader(new System.IO.StringReader(buggycrash.text));
+			XmlTextReader reader = new XmlTextReader(new System.IO.StringReader(xmlTransportes.text));
 			// Resolving is disabled so the XML cannot pull in external entities.
 			reader.XmlResolver = null;
 			

@@ -114,9 +114,9 @@ public class NuvemController : PlayerController
             // Detaches the glow so it stays in place when the player object goes away. Its sound
             // is played at the camera so it can be heard regardless of distance.
             brilho.transform.parent = null;
-            AudioSource audioSrc = (AudioSource)brilho.GetComponent(typeof(AudioSource));
-            if(audioSrc)
-                AudioSource.PlayClipAtPoint(audioSrc.clip, GameManager.GetCamera().transform.position, 1);
+            AudioSource audioBrilho = (AudioSource)brilho.GetComponent(typeof(AudioSource));
+            if(audioBrilho)
+                AudioSource.PlayClipAtPoint(audioBrilho.clip, GameManager.GetCamera().transform.position, 1);
             ParticleEmitter partEm = (ParticleEmitter)brilho.GetComponent(typeof(ParticleEmitter));
             if(partEm)
                 partEm.Emit();

@@ -91,10 +91,9 @@ public class PlayerController : MonoBehaviour
             }
             else{
                 
-                // Holds the swipe distance in pixels, not a time, despite the name.
-                float tempo = UnityEngine.Vector2.Distance(posInicialTouch, touch.position);
+                float distancia = UnityEngine.Vector2.Distance(posInicialTouch, touch.position);
                 //Swipe
-				if(!finalizouSwipe && (tempo > 30 || touch.phase == TouchPhase.Ended)){
+				if(!finalizouSwipe && (distancia > 30 || touch.phase == TouchPhase.Ended)){
                     finalizouSwipe = true;
                     float dX = UnityEngine.Mathf.Abs(touch.position.x - posInicialTouch.x),
                           dY = UnityEngine.Mathf.Abs(touch.position.y - posInicialTouch.y);

@@ -277,27 +277,27 @@ public class PlayerInfo{
 				conquistas = jsonObjeto.GetString("ca");
 				dicasRecebidas = jsonObjeto.GetString("dr");
 			
-				JSONObject jsonObjeto2 = jsonPacote.GetObject("tp");
-				if(jsonObjeto2 != null)
-					transportePadrao = Transporte.GetTransportePorCodigo(jsonObjeto2.GetString("c"));
+				JSONObject jsonObjetoTransporte = jsonPacote.GetObject("tp");
+				if(jsonObjetoTransporte != null)
+					transportePadrao = Transporte.GetTransportePorCodigo(jsonObjetoTransporte.GetString("c"));
 			
-				JSONObject jsonObjeto3 = jsonPacote.GetObject("op");
-				if(jsonObjeto3 != null){
+				JSONObject jsonObjetoOpcoes = jsonPacote.GetObject("op");
+				if(jsonObjetoOpcoes != null){
 				
 					Idioma idiomaSalvo = new Idioma();
 					// A saved name of "INGLES" is mapped to ENGLISH. Any other name goes to
 					// Enum.Parse, which throws if it is not a member of Idioma.
-					if(jsonObjeto3.GetString("i") == "INGLES")
+					if(jsonObjetoOpcoes.GetString("i") == "INGLES")
 						idiomaSalvo = Idioma.ENGLISH;
 					else
-						idiomaSalvo = (Idioma)System.Enum.Parse(typeof(Idioma), jsonObjeto3.GetString("i"));
+						idiomaSalvo = (Idioma)System.Enum.Parse(typeof(Idioma), jsonObjetoOpcoes.GetString("i"));
 				
-					opcoes = new Opcoes(jsonObjeto3.GetBoolean("v"),
-										jsonObjeto3.GetBoolean("a"),
+					opcoes = new Opcoes(jsonObjetoOpcoes.GetBoolean("v"),
+										jsonObjetoOpcoes.GetBoolean("a"),
 										idiomaSalvo,
-										jsonObjeto3.GetBoolean("d"),
-										jsonObjeto3.GetBoolean("m"),
-										jsonObjeto3.GetBoolean("g"));
+										jsonObjetoOpcoes.GetBoolean("d"),
+										jsonObjetoOpcoes.GetBoolean("m"),
+										jsonObjetoOpcoes.GetBoolean("g"));
 				
 					Opcoes.SetOpcoes(opcoes);
 				}
@@ -457,9 +457,9 @@ public class PlayerInfo{
 			if(dicasRecebidasTemp.Length > dicasRecebidas.Length)
 				dicasRecebidas = dicasRecebidasTemp;
 		
-			JSONObject jsonObjeto2 = jsonPacote.GetObject("tp");
-			if(jsonObjeto2 != null)
-				transportePadrao = Transporte.GetTransportePorCodigo(jsonObjeto2.GetString("c"));
+			JSONObject jsonObjetoTransporte = jsonPacote.GetObject("tp");
+			if(jsonObjetoTransporte != null)
+				transportePadrao = Transporte.GetTransportePorCodigo(jsonObjetoTransporte.GetString("c"));
 		}finally{
 			ocupado = false;
 		}

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using Coroutine = System.Collections.IEnumerator;
+using System.Collections;
 using System.Collections.Generic;
 
 [Serializable]
@@ -117,7 +117,7 @@ public class PlayerStatus : MonoBehaviour {
 	/// Starts on foot without control, swaps to the default vehicle after one second, and hands
 	/// over control one second later.
 	/// </summary>
-	public Coroutine DelayInicial( ) {
+	public IEnumerator DelayInicial( ) {
 		yield return new WaitForSeconds( 1 );
 		SetPlayerController( playerInfo.GetTransportePadrao( ).controlador, false );
 		this.playerController.SetControlavel( false );
@@ -283,7 +283,7 @@ public class PlayerStatus : MonoBehaviour {
 	/// Riding a vehicle, a crash only drops back to walking; on foot it starts dying and waits
 	/// until SalvarJogador or NaoSalvar clears morrendo.
 	/// </summary>
-	public Coroutine Colidiu( GameObject obstaculo ) {
+	public IEnumerator Colidiu( GameObject obstaculo ) {
 		// Once dead, further hits are ignored so the run is not processed twice.
 		if( this.morreu  )
 			yield break;
@@ -307,9 +307,9 @@ public class PlayerStatus : MonoBehaviour {
 				StartCoroutine( this.gameManager.AvancarFanaticos( ) );
 			} else {
 				if( this.temIma ) {
-					Ima i = (Ima)FindObjectOfType( typeof( Ima ) );
-					if( i )
-						StartCoroutine( i.PararDeAtrairEDestruir( ) );
+					Ima ima = (Ima)FindObjectOfType( typeof( Ima ) );
+					if( ima )
+						StartCoroutine( ima.PararDeAtrairEDestruir( ) );
 				}
 
 				this.playerController.SetControlavel( false );
@@ -386,7 +386,7 @@ public class PlayerStatus : MonoBehaviour {
 		return this.morrendo;
 	}
 
-	public Coroutine SalvarJogador( bool comEsmeralda ) {
+	public IEnumerator SalvarJogador( bool comEsmeralda ) {
 		foiSalvo = true;
 		this.morrendo = false;
 		this.aguardandoReviver = false;
@@ -420,10 +420,10 @@ public class PlayerStatus : MonoBehaviour {
 		if( this.raioDeReviver )
 			raio = Instantiate( this.raioDeReviver, this.transform.position + new Vector3( 0, 4, 0 ), Quaternion.identity );
 
-		float tmp = 2;
-		while( tmp > 0 ) {
+		float tempoSubindo = 2;
+		while( tempoSubindo > 0 ) {
 			this.gameObject.transform.position = new Vector3( this.gameObject.transform.position.x, this.gameObject.transform.position.y + 2 * Time.deltaTime, this.gameObject.transform.position.z );
-			tmp -= Time.deltaTime;
+			tempoSubindo -= Time.deltaTime;
 			yield return null;
 		}
 

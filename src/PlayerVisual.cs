@@ -39,24 +39,24 @@ public class PlayerVisual : MonoBehaviour {
 		object[] visuais = Resources.LoadAll( "PartesQualario/Coberturas" ); 
 		object o = null;
 		GameObject go = null;
-		VisualDoQualario vmu = null;
+		VisualDoQualario visual = null;
 
 		for ( int i = 0; i < visuais.Length; i++) {
 			o = visuais[i];
 			if( o.GetType( ) == typeof( GameObject ) ) {
 				go = o as GameObject;
-				vmu = (VisualDoQualario)go.GetComponent( typeof( VisualDoQualario ) );
-				if( vmu && vmu.codigo == cod ) {
-					cobertura = Instantiate( vmu.gameObject, this.cabeca.position, this.cabeca.rotation );
+				visual = (VisualDoQualario)go.GetComponent( typeof( VisualDoQualario ) );
+				if( visual && visual.codigo == cod ) {
+					cobertura = Instantiate( visual.gameObject, this.cabeca.position, this.cabeca.rotation );
 					cobertura.transform.parent = this.cabeca;
-					cobertura.transform.localPosition = vmu.posicao;
+					cobertura.transform.localPosition = visual.posicao;
 					Quaternion rotCobertura = cobertura.transform.localRotation;
-					rotCobertura.eulerAngles = vmu.rotacao;
+					rotCobertura.eulerAngles = visual.rotacao;
 					cobertura.transform.localRotation = rotCobertura;
 
 					// sharedMaterial is changed, so every renderer using this material shows the
 					// new texture.
-					mesh.sharedMaterial.SetTexture( "_ChapeuBlendTex", vmu.texturaAO );
+					mesh.sharedMaterial.SetTexture( "_ChapeuBlendTex", visual.texturaAO );
 				}
 			}
 		}
@@ -67,9 +67,9 @@ public class PlayerVisual : MonoBehaviour {
 		foreach ( var roupa in visuais) {
 			if( roupa.GetType( ) == typeof( GameObject ) ) {
 				go = roupa as GameObject;
-				vmu = (VisualDoQualario)go.GetComponent( typeof( VisualDoQualario ) );
-				if( vmu && vmu.codigo == cod )
-					mesh.sharedMaterial.SetTexture( "_MainTex", vmu.textura );
+				visual = (VisualDoQualario)go.GetComponent( typeof( VisualDoQualario ) );
+				if( visual && visual.codigo == cod )
+					mesh.sharedMaterial.SetTexture( "_MainTex", visual.textura );
 			}
 		}
 
@@ -79,17 +79,17 @@ public class PlayerVisual : MonoBehaviour {
 		foreach ( var itm in visuais) {
 			if( itm.GetType( ) == typeof( GameObject ) ) {
 				go = itm as GameObject;
-				vmu = (VisualDoQualario)go.GetComponent( typeof( VisualDoQualario ) );
-				if( vmu && vmu.codigo == cod ) {
-					oculos = Instantiate( vmu.gameObject, this.cabeca.position, this.cabeca.rotation );
+				visual = (VisualDoQualario)go.GetComponent( typeof( VisualDoQualario ) );
+				if( visual && visual.codigo == cod ) {
+					oculos = Instantiate( visual.gameObject, this.cabeca.position, this.cabeca.rotation );
 					oculos.transform.parent = this.cabeca;
-					oculos.transform.localPosition = vmu.posicao;
+					oculos.transform.localPosition = visual.posicao;
 					
 					Quaternion rotOculos = oculos.transform.localRotation;
-					rotOculos.eulerAngles = vmu.rotacao;
+					rotOculos.eulerAngles = visual.rotacao;
 					oculos.transform.localRotation = rotOculos;
 					
-					mesh.sharedMaterial.SetTexture( "_OculosBlendTex", vmu.texturaAO );
+					mesh.sharedMaterial.SetTexture( "_OculosBlendTex", visual.texturaAO );
 				}
 			}
 		}
@@ -104,11 +104,11 @@ public class PlayerVisual : MonoBehaviour {
 	/// The hat may ask for the glasses to be hidden; nothing changes while either part is missing.
 	/// </summary>
 	public void VerificarSeOcultaOculos( ) {
-		VisualDoQualario vmu = null;
+		VisualDoQualario visual = null;
 		if( cobertura )
-			vmu = (VisualDoQualario)cobertura.GetComponent( typeof( VisualDoQualario ) );
-		if( vmu && oculos ) {
-			if( vmu.ocultarOculos )
+			visual = (VisualDoQualario)cobertura.GetComponent( typeof( VisualDoQualario ) );
+		if( visual && oculos ) {
+			if( visual.ocultarOculos )
 				this.oculos.SetActive( false );
 			else
 				this.oculos.SetActive( true );

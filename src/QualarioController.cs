@@ -158,7 +158,7 @@ public class QualarioController : PlayerController
     public virtual IEnumerator AnimSaltoEsquerda(){
         // Snapshots the target lane. If another left move raises zDestino during the wait, the
         // running animation is not restarted on top of the new leap.
-        float aux = zDestino;
+        float zDestinoAnterior = zDestino;
         // Only one lane-change animation runs at a time; overlapping requests are dropped.
         if(animandoTrocaFaixa)yield break;
         animandoTrocaFaixa = true;
@@ -166,7 +166,7 @@ public class QualarioController : PlayerController
         animacao.CrossFade("salto_esquerda",0.05F);
         yield return new WaitForSeconds(0.1F);
         //caso não tenha tido mudanças na faixa ao realizar a animação
-        if(aux >= zDestino){
+        if(zDestinoAnterior >= zDestino){
             Animar();
         }
         animandoTrocaFaixa = false;
@@ -174,14 +174,14 @@ public class QualarioController : PlayerController
     }
 
     public virtual IEnumerator AnimSaltoDireita(){
-        float aux = zDestino;
+        float zDestinoAnterior = zDestino;
         if(animandoTrocaFaixa)yield break;
         animandoTrocaFaixa = true;
         
         animacao.CrossFade("salto_direita",0.05F);
         yield return new WaitForSeconds(0.1F);
         //caso não tenha tido mudanças na faixa ao realizar a animação
-        if(aux <= zDestino){
+        if(zDestinoAnterior <= zDestino){
             Animar();
         }
         animandoTrocaFaixa = false;
@@ -210,10 +210,9 @@ public class QualarioController : PlayerController
 
     public virtual void AnimacaoPulo(){
         // Range(0,2) on ints returns 0 or 1, giving an even split between the two jump animations.
-        // This local shadows the pular field.
-        int pular = UnityEngine.Random.Range(0,2);
+        int sorteio = UnityEngine.Random.Range(0,2);
 
-        if (pular == 1)
+        if (sorteio == 1)
             animacao.CrossFade("pulando",0.15F);
         else
             animacao.CrossFade("pulando_mortal",0.15F);
