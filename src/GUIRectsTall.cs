@@ -8,9 +8,9 @@ public class GUIRectsTall : GUIRects{
 		widthFixo = 720;
 		heightFixo = 1280;
 
-		// 0.5625 is 720/1280, so the canvas keeps 9:16 and is bounded by the screen height. On a
+		// The canvas keeps the fixed 9:16 ratio and is bounded by the screen height. On a
 		// 1080x1920 screen w=1080; on a wider screen it stays height-based and leaves side bars.
-		w = Screen.height * 0.5625f;
+		w = Screen.height * (widthFixo / heightFixo);
 		// On screens narrower than 9:16, width wins and the vertical scale then differs from the
 		// horizontal one.
 		if(w > Screen.width)

@@ -661,7 +661,7 @@ public class GameManager : MonoBehaviour
 			int numeroDeMoedas = maxMoedas;
 			int alturaMoeda = 1;
 			float[] faixas = new float[3] { -1.5f, 0f, 1.5f };
-			float faixa = faixas[UnityEngine.Random.Range(0, 3)];
+			float faixa = faixas[UnityEngine.Random.Range(0, faixas.Length)];
 			for (int j = 0; j < numeroDeMoedas; j++)
 			{
 				// Each trail is maxMoedas coins spaced distanciaEntreMoedas apart in one random
@@ -776,7 +776,7 @@ public class GameManager : MonoBehaviour
 		int sorteio = UnityEngine.Random.Range(0, chance);
 		Vector3 posicao = new Vector3(moeda.transform.position.x, 1.5f, 0f);
 		float[] faixas = new float[3] { -1.5f, 0f, 1.5f };
-		posicao.z = faixas[UnityEngine.Random.Range(0, 3)];
+		posicao.z = faixas[UnityEngine.Random.Range(0, faixas.Length)];
 		// The lane is drawn before this check, so a failed roll still uses the random number
 		// generator twice.
 		if (sorteio != chance - 1)
