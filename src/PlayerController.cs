@@ -129,11 +129,10 @@ public class PlayerController : MonoBehaviour
         // sound.
         if(meshTransporte)
         {
-            SonsPontuais SomTodosTransportes = (SonsPontuais)meshTransporte.GetComponent(typeof(SonsPontuais));
-            if(SomTodosTransportes)
+            SonsPontuais sonsDoTransporte = (SonsPontuais)meshTransporte.GetComponent(typeof(SonsPontuais));
+            if(sonsDoTransporte)
             {
-                FalasQualario Falas = FalasQualario.GetInstance();
-                Falas.FalarImediatamenteSomEspecifico(SomTodosTransportes.SorteiaSom());
+                FalasQualario.GetInstance().FalarImediatamenteSomEspecifico(sonsDoTransporte.SorteiaSom());
             }
 
         }
